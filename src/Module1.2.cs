@@ -37,7 +37,7 @@ internal static unsafe void ConvertHermiteSplineToNative(HermiteSplineProxy mana
       // the caller put there.
       return;
    }
-   *(long*)nativeObj = managedObj.getNativeObjectAsConstGHermiteSpline();
+   *(long*)nativeObj = (long)managedObj.getNativeObjectAsConstGHermiteSpline();
 }
 /// <summary>
 /// Follows the same null rules as the other ManagedToNative converters: UseNull writes 0, any other
@@ -59,7 +59,7 @@ internal static unsafe void ConvertHermiteSplineTangentsToNative(HermiteSplineTa
       }
       return;
    }
-   *(long*)nativeObj = managedObj.getNativeObjectAsHermiteSplineTangents();
+   *(long*)nativeObj = (long)managedObj.getNativeObjectAsHermiteSplineTangents();
 }
 /// <summary>
 /// The (object) cast forces a reference comparison, so no overloaded equality operator on
@@ -81,7 +81,7 @@ internal static unsafe void ConvertTransformToNative(TransformProxy managedObj, 
       }
       return;
    }
-   *(long*)nativeObj = managedObj.getNativeObjectAsTrf();
+   *(long*)nativeObj = (long)managedObj.getNativeObjectAsTrf();
 }
 /// <summary>
 /// Follows the scalar deleting-destructor pattern. The destructor always runs, and bit 0 of flags
@@ -135,7 +135,7 @@ internal static unsafe void ConvertDocumentToNative(DocumentProxy managedObj, AD
       }
       return;
    }
-   *(long*)nativeObj = managedObj.getNativeObjectAsADocument();
+   *(long*)nativeObj = (long)managedObj.getNativeObjectAsADocument();
 }
 /// <summary>
 /// Factory that wraps a native DataStorage in a proxy. The owned flag is passed through unchanged
@@ -194,7 +194,7 @@ internal static unsafe void ConvertFaceToNative(FaceProxy managedObj, GFace** na
       }
       return;
    }
-   *(long*)nativeObj = managedObj.getNativeObjectAsConstGFace();
+   *(long*)nativeObj = (long)managedObj.getNativeObjectAsConstGFace();
 }
 /// <summary>
 /// Assignment that copies nothing and returns target unchanged, so the source's state never reaches
@@ -221,7 +221,7 @@ internal static unsafe void ConvertCurveLoopToNative(CurveLoopProxy managedObj, 
       }
       return;
    }
-   *(long*)nativeObj = managedObj.getNativeObjectAsCurveLoop();
+   *(long*)nativeObj = (long)managedObj.getNativeObjectAsCurveLoop();
 }
 /// <summary>
 /// Copies the ElementId by value into a new proxy, so later changes to the native value do not
@@ -247,7 +247,7 @@ internal static unsafe void ConvertFrameToNative(FrameProxy managedObj, Frame** 
       }
       return;
    }
-   *(long*)nativeObj = managedObj.getNativeObjectAsFrame();
+   *(long*)nativeObj = (long)managedObj.getNativeObjectAsFrame();
 }
 internal static unsafe void ConvertVertexPairToNative(VertexPairProxy managedObj, VertexPair** nativeObj, ManagedProxyToNativeParameter convParam)
 {
@@ -265,7 +265,7 @@ internal static unsafe void ConvertVertexPairToNative(VertexPairProxy managedObj
       }
       return;
    }
-   *(long*)nativeObj = managedObj.getNativeObjectAsVertexPair();
+   *(long*)nativeObj = (long)managedObj.getNativeObjectAsVertexPair();
 }
 internal static unsafe CurveLoopListNative* ClearAocHandle(CurveLoopListNative* target)
 {
@@ -303,7 +303,7 @@ internal static unsafe void ConvertAddInIdToNative(AddInIdProxy managedObj, AddI
       }
       return;
    }
-   *(long*)nativeObj = managedObj.getNativeObjectAsAddInId();
+   *(long*)nativeObj = (long)managedObj.getNativeObjectAsAddInId();
 }
 /// <summary>
 /// Builds a managed copy of the characters, so the string stays valid after the native AString is
@@ -329,7 +329,7 @@ internal static unsafe void ConvertExportLayerKeyToNative(ExportLayerKeyProxy ma
       }
       return;
    }
-   *(long*)nativeObj = managedObj.getNativeObjectAsExportLayerKey();
+   *(long*)nativeObj = (long)managedObj.getNativeObjectAsExportLayerKey();
 }
 /// <summary>
 /// Same deleting pattern as above, with a 48-byte allocation freed only when bit 0 of flags is set.
@@ -361,7 +361,7 @@ internal static unsafe void ConvertInCanvasControlDataToNative(InCanvasControlDa
       }
       return;
    }
-   *(long*)nativeObj = managedObj.getNativeObjectAsInCanvasControlData();
+   *(long*)nativeObj = (long)managedObj.getNativeObjectAsInCanvasControlData();
 }
 internal static unsafe void ConvertForgeTypeIdToNative(ForgeTypeIdProxy managedObj, ForgeTypeId** nativeObj, ManagedProxyToNativeParameter convParam)
 {
@@ -379,7 +379,7 @@ internal static unsafe void ConvertForgeTypeIdToNative(ForgeTypeIdProxy managedO
       }
       return;
    }
-   *(long*)nativeObj = managedObj.getNativeObjectAsForgeTypeId();
+   *(long*)nativeObj = (long)managedObj.getNativeObjectAsForgeTypeId();
 }
 internal static unsafe void* DeleteLabelUtils(LabelUtils* target, uint flags)
 {
@@ -429,7 +429,7 @@ internal static unsafe void ConvertView3DToNative(View3DProxy managedObj, DBView
       }
       return;
    }
-   *(long*)nativeObj = managedObj.getNativeObjectAsDBView3d();
+   *(long*)nativeObj = (long)managedObj.getNativeObjectAsDBView3d();
 }
 internal static unsafe void ConvertElementFilterToNative(ElementFilterProxy managedObj, ElementFilter** nativeObj, ManagedProxyToNativeParameter convParam)
 {
@@ -447,7 +447,7 @@ internal static unsafe void ConvertElementFilterToNative(ElementFilterProxy mana
       }
       return;
    }
-   *(long*)nativeObj = managedObj.getNativeObjectAsElementFilter();
+   *(long*)nativeObj = (long)managedObj.getNativeObjectAsElementFilter();
 }
 /// <summary>
 /// Same ownership transfer as for FaceSecondDerivatives: the handle is zeroed, and the proxy is
@@ -507,7 +507,7 @@ internal static unsafe ProxyLinkGuard* AssignProxyLinkB(ProxyLinkGuard* target, 
 }
 /// <summary>
 /// Bit 0 decides whether memory is freed at all. Bit 4 then picks a sized delete of 72 bytes;
-/// otherwise DeleteNative frees it, for example with flags 1 the DeleteNative path runs and with
+/// otherwise FreeMemory2 frees it, for example with flags 1 the FreeMemory2 path runs and with
 /// flags 5 the sized delete runs.
 /// </summary>
 internal static unsafe void* DeleteTemporaryGraphicsManager(TemporaryGraphicsManager* target, uint flags)
@@ -521,7 +521,7 @@ internal static unsafe void* DeleteTemporaryGraphicsManager(TemporaryGraphicsMan
       }
       else
       {
-         DeleteNative(target);
+         FreeMemory2(target);
       }
    }
    return target;
@@ -559,7 +559,7 @@ internal static unsafe void ConvertGeometryObjectToNative(GeometryObjectProxy ma
       }
       return;
    }
-   *(long*)nativeObj = managedObj.getNativeObjectAsConstGNode();
+   *(long*)nativeObj = (long)managedObj.getNativeObjectAsConstGNode();
 }
 internal static unsafe void* DeleteTransientGRepKeeper(TransientGRepKeeper* target, uint flags)
 {
@@ -586,7 +586,7 @@ internal static unsafe bool IsAmqNull(GeometryHandle* x, void* __unnamed001)
 }
 internal static unsafe void ConvertSolidToNativeGeometry(ref SolidProxy managedObj, Geometry** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   SolidToNativeGeometry(managedObj, nativeObj, convParam);
+   ConvertSolidToNativeGeometry(managedObj, nativeObj, convParam);
 }
 /// <summary>
 /// Copies the managed enum as its integer value, so the managed and native enums must share the
@@ -609,20 +609,20 @@ internal static unsafe void ConvertNativeToSolid(GeometryHandle* nativeObj, ref 
    }
    else
    {
-      SolidFromNative(nativeObj, ref managedObj);
+      SolidFromGeometryNative(nativeObj, ref managedObj, default);
    }
 }
 internal static unsafe void ConvertPlaneToNative(ref PlaneProxy managedObj, Plane** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   PlaneToNative(managedObj, nativeObj, convParam);
+   PlaneToNative(ref managedObj, nativeObj, convParam, default);
 }
 internal static unsafe void ConvertSolidToNativeShape(ref SolidProxy managedObj, Geometry** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   SolidToNativeShape(managedObj, nativeObj, convParam);
+   SolidToNative(ref managedObj, nativeObj, convParam, default);
 }
 internal static unsafe void ConvertSolidOptionsToNative(ref SolidOptionsProxy managedObj, SolidOptions** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   SolidOptionsToNative(managedObj, nativeObj, convParam);
+   SolidOptionsToNative(ref managedObj, nativeObj, convParam, default);
 }
 [return: MarshalAs(UnmanagedType.U1)]
 internal static unsafe bool IsAmzNull(ArcHandle* x, void* __unnamed001)
@@ -662,7 +662,7 @@ internal static unsafe bool IsAniNull(TransformHandle* x, void* __unnamed001)
 }
 internal static unsafe void ConvertCurveToNative(ref CurveProxy managedObj, GCurve** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   CurveToNative(managedObj, nativeObj, convParam);
+   CurveToNative(ref managedObj, nativeObj, convParam, default);
 }
 internal static unsafe void ConvertIntToNative(ref int managedObj, int* nativeObj, ManagedProxyToNativeParameter convParam)
 {
@@ -682,7 +682,7 @@ internal static unsafe void ConvertBoolToNative(ref bool managedObj, bool* nativ
 }
 internal static unsafe void ConvertNativeToTransform(Trf* nativeObj, ref TransformProxy managedObj)
 {
-   TransformFromNative(nativeObj, ref managedObj);
+   TransformFromTrfNative(nativeObj, ref managedObj, default);
 }
 /// <summary>
 /// These ref overloads only forward by value, so managedObj is never reassigned.
@@ -699,12 +699,12 @@ internal static unsafe void ConvertNativeToCurve(CurveHandle* nativeObj, ref Cur
    }
    else
    {
-      CurveFromNative(nativeObj, ref managedObj);
+      CurveFromNative(nativeObj, ref managedObj, default);
    }
 }
 internal static unsafe void ConvertXYZToNative(ref XYZProxy managedObj, XYZUtils.XYZ* nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   XYZToNative(managedObj, nativeObj, convParam);
+   XYZToNative(managedObj, nativeObj, convParam, default);
 }
 internal static unsafe void ConvertNativeToLine(LineHandle* nativeObj, ref LineProxy managedObj)
 {
@@ -714,7 +714,7 @@ internal static unsafe void ConvertNativeToLine(LineHandle* nativeObj, ref LineP
    }
    else
    {
-      LineFromNative(nativeObj, ref managedObj);
+      LineFromNative(nativeObj, ref managedObj, default);
    }
 }
 internal static unsafe void ConvertNativeToArc(ArcHandle* nativeObj, ref ArcProxy managedObj)
@@ -725,7 +725,7 @@ internal static unsafe void ConvertNativeToArc(ArcHandle* nativeObj, ref ArcProx
    }
    else
    {
-      ArcFromNative(nativeObj, ref managedObj);
+      ArcFromNative(nativeObj, ref managedObj, default);
    }
 }
 /// <summary>
@@ -753,7 +753,7 @@ internal static unsafe void ConvertNativeToNurbSpline(NurbSplineHandle* nativeOb
    }
    else
    {
-      NurbSplineFromNative(nativeObj, ref managedObj);
+      NurbSplineFromNative(nativeObj, ref managedObj, default);
    }
 }
 internal static unsafe void ConvertNativeToHermiteSpline(HermiteSplineHandle* nativeObj, ref HermiteSplineProxy managedObj)
@@ -764,7 +764,7 @@ internal static unsafe void ConvertNativeToHermiteSpline(HermiteSplineHandle* na
    }
    else
    {
-      HermiteSplineFromNative(nativeObj, ref managedObj);
+      HermiteSplineFromNative(nativeObj, ref managedObj, default);
    }
 }
 internal static unsafe void ConvertHermiteSplineTangentsRefToNative(ref HermiteSplineTangentsProxy managedObj, HermiteSplineTangents** nativeObj, ManagedProxyToNativeParameter convParam)
@@ -777,7 +777,7 @@ internal static unsafe void ConvertDocumentRefToNative(ref DocumentProxy managed
 }
 internal static unsafe void ConvertNativeToDataStorage(DataStorage* nativeObj, ref DataStorageProxy managedObj)
 {
-   DataStorageProxyFromNative(nativeObj, ref managedObj);
+   DataStorageFromNative(nativeObj, ref managedObj, default);
 }
 [return: MarshalAs(UnmanagedType.U1)]
 internal static unsafe bool IsAnuNull(FaceSecondDerivativesHandle* x, void* __unnamed001)
@@ -791,7 +791,7 @@ internal static unsafe void ConvertFaceRefToNative(ref FaceProxy managedObj, GFa
 }
 internal static unsafe void ConvertUVToNative(ref UVProxy managedObj, UVUtils.UV* nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   UVToNative(managedObj, nativeObj, convParam);
+   UVToNative(managedObj, nativeObj, convParam, default);
 }
 /// <summary>
 /// The null check also exists inside ConvertNativeToFaceSecondDerivatives. A non-zero handle is
@@ -832,7 +832,7 @@ internal static unsafe void ConvertNativeToAsset(AssetHandle* nativeObj, ref Ass
    }
    else
    {
-      AssetFromNative(nativeObj, ref managedObj);
+      AssetFromNative(nativeObj, ref managedObj, default);
    }
 }
 [return: MarshalAs(UnmanagedType.U1)]
@@ -843,6 +843,6 @@ internal static unsafe bool IsAobNull(SolidBodyHandle* x, void* __unnamed001)
 }
 internal static unsafe void ConvertElementIdToNative(ref ElementIdProxy managedObj, ElementId* nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   ElementIdToNative(managedObj, nativeObj, convParam);
+   ElementIdToNative(managedObj, nativeObj, convParam, default);
 }
 }

@@ -93,7 +93,7 @@ internal partial class Module1
 
     internal static unsafe void StringToNative(ref string managedObj, AString* nativeObj, ManagedProxyToNativeParameter convParam)
     {
-        ConvertStringToNative(managedObj, nativeObj, convParam);
+        ConvertStringToNative(managedObj, nativeObj, convParam, default);
     }
 
     internal static unsafe void ForgeTypeIdToNative(ref ForgeTypeIdProxy managedObj, ForgeTypeId** nativeObj, ManagedProxyToNativeParameter convParam)
@@ -334,7 +334,7 @@ internal partial class Module1
         if (n != null)
         {
             DestroyReferenceWithContext(n);
-            OperatorDelete(n, 24ul);
+            delete(n, 24ul);
         }
         *(long*)h = 0L;
     }
@@ -373,7 +373,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ReleaseFaceSecondDerivatives(FaceSecondDerivativesHandle* h)
     {
-        OperatorDelete(*(void**)h, 72ul);
+        delete(*(void**)h, 72ul);
         *(long*)h = 0L;
     }
 
@@ -422,7 +422,7 @@ internal partial class Module1
         if (n != null)
         {
             DestroyFailureMessage(n);
-            OperatorDelete(n, 184ul);
+            delete(n, 184ul);
         }
         *(long*)h = 0L;
     }
@@ -737,7 +737,7 @@ internal partial class Module1
 
     /// <summary>
     /// Scalar-deleting pattern: the destructor always runs. Flag bit 1 also frees the memory; bit 4
-    /// then chooses a sized 32-byte OperatorDelete over the type's own free. With bit 1 clear only
+    /// then chooses a sized 32-byte delete over the type's own free. With bit 1 clear only
     /// the destructor runs, for objects whose memory is owned elsewhere. Example: flags 5 destroys
     /// and deletes 32 bytes; flags 1 destroys and calls FreeDoubleParameterValue; flags 0 only
     /// destroys.
@@ -750,7 +750,7 @@ internal partial class Module1
             if ((flags & 4) == 0)
                 FreeDoubleParameterValue(h);
             else
-                OperatorDelete(h, 32ul);
+                delete(h, 32ul);
         }
         return h;
     }
@@ -763,7 +763,7 @@ internal partial class Module1
             if ((flags & 4) == 0)
                 FreeSpecialParameterValue(h);
             else
-                OperatorDelete(h, 32ul);
+                delete(h, 32ul);
         }
         return h;
     }
@@ -785,7 +785,7 @@ internal partial class Module1
     {
         DestroyFailureMessage(h);
         if ((flags & 1) != 0)
-            OperatorDelete(h, 184ul);
+            delete(h, 184ul);
         return h;
     }
 
@@ -800,7 +800,7 @@ internal partial class Module1
             if ((flags & 4) == 0)
                 FreePick(h);
             else
-                OperatorDelete(h, 48ul);
+                delete(h, 48ul);
         }
         return h;
     }
@@ -813,7 +813,7 @@ internal partial class Module1
             if ((flags & 4) == 0)
                 FreeNurbSpline(h);
             else
-                OperatorDelete(h, 72ul);
+                delete(h, 72ul);
         }
         return h;
     }
@@ -826,7 +826,7 @@ internal partial class Module1
             if ((flags & 4) == 0)
                 FreeLine(h);
             else
-                OperatorDelete(h, 96ul);
+                delete(h, 96ul);
         }
         return h;
     }
@@ -839,7 +839,7 @@ internal partial class Module1
             if ((flags & 4) == 0)
                 FreeHermiteSpline(h);
             else
-                OperatorDelete(h, 72ul);
+                delete(h, 72ul);
         }
         return h;
     }
@@ -855,7 +855,7 @@ internal partial class Module1
             if ((flags & 4) == 0)
                 FreeArc(h);
             else
-                OperatorDelete(h, 136ul);
+                delete(h, 136ul);
         }
         return h;
     }
@@ -868,7 +868,7 @@ internal partial class Module1
             if ((flags & 4) == 0)
                 FreeRenderingAsset(h);
             else
-                OperatorDelete(h, 112ul);
+                delete(h, 112ul);
         }
         return h;
     }
@@ -884,7 +884,7 @@ internal partial class Module1
             if ((flags & 4) == 0)
                 FreeVertexPair(h);
             else
-                OperatorDelete(h, 8ul);
+                delete(h, 8ul);
         }
         return h;
     }
@@ -897,7 +897,7 @@ internal partial class Module1
             if ((flags & 4) == 0)
                 FreeGeometry(h);
             else
-                OperatorDelete(h, 88ul);
+                delete(h, 88ul);
         }
         return h;
     }
@@ -933,7 +933,7 @@ internal partial class Module1
 
     internal static unsafe void SolidGeometryToNative(ref SolidProxy managedObj, Geometry** nativeObj, ManagedProxyToNativeParameter convParam, _api_proxytype_tag_refclass tag)
     {
-        ConvertSolidGeometryToNative(managedObj, nativeObj, convParam);
+        ConvertSolidToNativeGeometry(managedObj, nativeObj, convParam);
     }
 
     internal static unsafe void SolidOptionsToNative(ref SolidOptionsProxy managedObj, SolidOptions** nativeObj, ManagedProxyToNativeParameter convParam, _api_proxytype_tag_refclass tag)

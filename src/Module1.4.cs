@@ -90,7 +90,7 @@ internal unsafe partial class Module1
     }
     else
     {
-      gik(nativeObj, ref managedObj);
+      CreateElementFilterProxy(nativeObj, ref managedObj);
     }
   }
   internal static void ConvertReferenceFromNative(ReferenceHandle* nativeObj, ref ReferenceProxy managedObj, _api_proxytype_tag_owner tag)
@@ -101,7 +101,7 @@ internal unsafe partial class Module1
     }
     else
     {
-      git(nativeObj, ref managedObj);
+      CreateReferenceProxy(nativeObj, ref managedObj);
     }
   }
   internal static void ConvertTransformFromNative(TransformHandle* nativeObj, ref TransformProxy managedObj, _api_proxytype_tag_owner tag)
@@ -112,12 +112,12 @@ internal unsafe partial class Module1
     }
     else
     {
-      geu(nativeObj, ref managedObj);
+      CreateTransformProxy(nativeObj, ref managedObj);
     }
   }
   internal static void ConvertTemporaryGraphicsManagerToManaged(TemporaryGraphicsManager* nativeObj, ref TemporaryGraphicsManagerProxy managedObj, _api_proxytype_tag_refclass tag)
   {
-    giz(nativeObj, ref managedObj);
+    CreateTemporaryGraphicsManagerProxy(nativeObj, ref managedObj);
   }
   internal static void ConvertInCanvasControlDataToNative(ref InCanvasControlDataProxy managedObj, InCanvasControlData** nativeObj, ManagedProxyToNativeParameter convParam, _api_proxytype_tag_refclass tag)
   {
@@ -125,7 +125,7 @@ internal unsafe partial class Module1
   }
   internal static void ConvertGeometryElementToManaged(GRep* nativeObj, ref GeometryElementProxy managedObj, _api_proxytype_tag_refclass tag)
   {
-    gjg(nativeObj, ref managedObj);
+    CreateGeometryElementProxy(nativeObj, ref managedObj);
   }
   /// <summary>
   /// There is nothing to release for this buffer, so size and buffer are ignored.
@@ -135,44 +135,44 @@ internal unsafe partial class Module1
   }
   internal static TransientGRepKeeper* GetTransientGRepKeeper(TransientGRepKeeperHandle* h)
   {
-    return (TransientGRepKeeper*)hvo((ProxyLink*)h);
+    return (TransientGRepKeeper*)GetProxyLinkTarget((ProxyLink*)h);
   }
   /// <summary>
-  /// A null ptr stores a null target. A non-null ptr goes through hvw first, so the link stores
-  /// hvw's result and not the raw pointer.
+  /// A null ptr stores a null target. A non-null ptr goes through ToReferenceableClass first, so the link stores
+  /// its result and not the raw pointer.
   /// </summary>
   internal static TransientGRepKeeperHandle* SetTransientGRepKeeper(TransientGRepKeeperHandle* h, TransientGRepKeeper* ptr)
   {
     ReferenceableClass* target;
     if (ptr != null)
     {
-      target = hvw((ReferenceableClass*)ptr);
+      target = ToReferenceableClass((ReferenceableClass*)ptr);
     }
     else
     {
       target = null;
     }
 
-    hvx((ProxyLink*)h, target);
+    ConstructProxyLink((ProxyLink*)h, target);
     return h;
   }
   internal static TransformAPIUtils* GetTransformUtils(TransformUtilsHandle* h)
   {
-    return (TransformAPIUtils*)hvo((ProxyLink*)h);
+    return (TransformAPIUtils*)GetProxyLinkTarget((ProxyLink*)h);
   }
   internal static TransformUtilsHandle* SetTransformUtils(TransformUtilsHandle* h, TransformAPIUtils* ptr)
   {
     ReferenceableClass* target;
     if (ptr != null)
     {
-      target = hvw((ReferenceableClass*)ptr);
+      target = ToReferenceableClass((ReferenceableClass*)ptr);
     }
     else
     {
       target = null;
     }
 
-    hvx((ProxyLink*)h, target);
+    ConstructProxyLink((ProxyLink*)h, target);
     return h;
   }
   internal static bool ReadBoolHandle(ProxyLinkWrapper* h)
@@ -228,40 +228,40 @@ internal unsafe partial class Module1
   }
   internal static LabelUtils* GetLabelUtils(LabelUtilsHandle* h)
   {
-    return (LabelUtils*)hvo((ProxyLink*)h);
+    return (LabelUtils*)GetProxyLinkTarget((ProxyLink*)h);
   }
   internal static LabelUtilsHandle* SetLabelUtils(LabelUtilsHandle* h, LabelUtils* ptr)
   {
     ReferenceableClass* target;
     if (ptr != null)
     {
-      target = hvw((ReferenceableClass*)ptr);
+      target = ToReferenceableClass((ReferenceableClass*)ptr);
     }
     else
     {
       target = null;
     }
 
-    hvx((ProxyLink*)h, target);
+    ConstructProxyLink((ProxyLink*)h, target);
     return h;
   }
   internal static InCanvasControlData* GetInCanvasControlData(InCanvasControlDataHandle* h)
   {
-    return (InCanvasControlData*)hvo((ProxyLink*)h);
+    return (InCanvasControlData*)GetProxyLinkTarget((ProxyLink*)h);
   }
   internal static InCanvasControlDataHandle* SetInCanvasControlData(InCanvasControlDataHandle* h, InCanvasControlData* ptr)
   {
     ReferenceableClass* target;
     if (ptr != null)
     {
-      target = hvw((ReferenceableClass*)ptr);
+      target = ToReferenceableClass((ReferenceableClass*)ptr);
     }
     else
     {
       target = null;
     }
 
-    hvx((ProxyLink*)h, target);
+    ConstructProxyLink((ProxyLink*)h, target);
     return h;
   }
   internal static void NoOpDeallocate(ulong count, void* buffer)
@@ -328,21 +328,21 @@ internal unsafe partial class Module1
   }
   internal static CurveAPIUtils* GetCurveAPIUtils(CurveAPIUtilsHandle* h)
   {
-    return (CurveAPIUtils*)hvo((ProxyLink*)h);
+    return (CurveAPIUtils*)GetProxyLinkTarget((ProxyLink*)h);
   }
   internal static CurveAPIUtilsHandle* SetCurveAPIUtils(CurveAPIUtilsHandle* h, CurveAPIUtils* ptr)
   {
     ReferenceableClass* target;
     if (ptr != null)
     {
-      target = hvw((ReferenceableClass*)ptr);
+      target = ToReferenceableClass((ReferenceableClass*)ptr);
     }
     else
     {
       target = null;
     }
 
-    hvx((ProxyLink*)h, target);
+    ConstructProxyLink((ProxyLink*)h, target);
     return h;
   }
   internal static void CopyPointerRange(void* toObj, void* fromObj, ulong count, bool tag)
@@ -360,21 +360,21 @@ internal unsafe partial class Module1
   }
   internal static BooleanOperationsUtils* GetBooleanOperationsUtils(BooleanOpsHandle* h)
   {
-    return (BooleanOperationsUtils*)hvo((ProxyLink*)h);
+    return (BooleanOperationsUtils*)GetProxyLinkTarget((ProxyLink*)h);
   }
   internal static BooleanOpsHandle* SetBooleanOperationsUtils(BooleanOpsHandle* h, BooleanOperationsUtils* ptr)
   {
     ReferenceableClass* target;
     if (ptr != null)
     {
-      target = hvw((ReferenceableClass*)ptr);
+      target = ToReferenceableClass((ReferenceableClass*)ptr);
     }
     else
     {
       target = null;
     }
 
-    hvx((ProxyLink*)h, target);
+    ConstructProxyLink((ProxyLink*)h, target);
     return h;
   }
   internal static void ReleaseBbnPlaceholder(std.bbn* h)
@@ -402,12 +402,12 @@ internal unsafe partial class Module1
     return h;
   }
   /// <summary>
-  /// iav always detaches the link. Bit 1 of flags also frees the 8-byte handle, and the same
+  /// ReleaseProxyLink always detaches the link. Bit 1 of flags also frees the 8-byte handle, and the same
   /// pointer is returned whether or not it was freed.
   /// </summary>
   internal static void* DeleteTransientGRepKeeperHandle(TransientGRepKeeperHandle* h, uint flags)
   {
-    iav((ProxyLink*)h);
+    ReleaseProxyLink((ProxyLink*)h);
     if ((flags & 1u) != 0u)
     {
       delete((void*)h, 8ul);
@@ -416,7 +416,7 @@ internal unsafe partial class Module1
   }
   internal static void* DeleteTransformUtilsHandle(TransformUtilsHandle* h, uint flags)
   {
-    iav((ProxyLink*)h);
+    ReleaseProxyLink((ProxyLink*)h);
     if ((flags & 1u) != 0u)
     {
       delete((void*)h, 8ul);
@@ -425,7 +425,7 @@ internal unsafe partial class Module1
   }
   internal static void* DeleteProxyHandle(NativeGraphicsPointer* h, uint flags)
   {
-    iav((ProxyLink*)h);
+    ReleaseProxyLink((ProxyLink*)h);
     if ((flags & 1u) != 0u)
     {
       delete((void*)h, 8ul);
@@ -471,7 +471,7 @@ internal unsafe partial class Module1
   }
   internal static void* DeleteLabelUtilsHandle(LabelUtilsHandle* h, uint flags)
   {
-    iav((ProxyLink*)h);
+    ReleaseProxyLink((ProxyLink*)h);
     if ((flags & 1u) != 0u)
     {
       delete((void*)h, 8ul);
@@ -480,7 +480,7 @@ internal unsafe partial class Module1
   }
   internal static void* DeleteInCanvasHandle(InCanvasControlDataHandle* h, uint flags)
   {
-    iav((ProxyLink*)h);
+    ReleaseProxyLink((ProxyLink*)h);
     if ((flags & 1u) != 0u)
     {
       delete((void*)h, 8ul);
@@ -510,7 +510,7 @@ internal unsafe partial class Module1
     return (void*)h;
   }
   /// <summary>
-  /// The referenced 24-byte object is torn down by huq and deleted only if present. The slot is
+  /// The referenced 24-byte object is torn down by DestroyReferenceWithContext and deleted only if present. The slot is
   /// then zeroed, so no stale pointer remains in a holder that is kept.
   /// </summary>
   internal static void* DeleteReferenceWithContextHandle(ReferenceWithContextHandle* h, uint flags)
@@ -518,7 +518,7 @@ internal unsafe partial class Module1
     ReferenceWithContext* reference = *(ReferenceWithContext**)h;
     if (reference != null)
     {
-      huq(reference);
+      DestroyReferenceWithContext(reference);
       delete((void*)reference, 24ul);
     }
 
@@ -533,7 +533,7 @@ internal unsafe partial class Module1
   }
   internal static void* DeleteCurveAPIHandle(CurveAPIUtilsHandle* h, uint flags)
   {
-    iav((ProxyLink*)h);
+    ReleaseProxyLink((ProxyLink*)h);
     if ((flags & 1u) != 0u)
     {
       delete((void*)h, 8ul);
@@ -542,7 +542,7 @@ internal unsafe partial class Module1
   }
   internal static void* DeleteBooleanOpsHandle(BooleanOpsHandle* h, uint flags)
   {
-    iav((ProxyLink*)h);
+    ReleaseProxyLink((ProxyLink*)h);
     if ((flags & 1u) != 0u)
     {
       delete((void*)h, 8ul);
@@ -551,47 +551,47 @@ internal unsafe partial class Module1
   }
   internal static void ReleaseTransientGRepKeeperHandle(TransientGRepKeeperHandle* h)
   {
-    iav((ProxyLink*)h);
+    ReleaseProxyLink((ProxyLink*)h);
   }
   internal static void ReleaseTransformUtilsHandle(TransformUtilsHandle* h)
   {
-    iav((ProxyLink*)h);
+    ReleaseProxyLink((ProxyLink*)h);
   }
   internal static void ReleaseProxyHandle(NativeGraphicsPointer* h)
   {
-    iav((ProxyLink*)h);
+    ReleaseProxyLink((ProxyLink*)h);
   }
   internal static void ReleaseLabelUtilsHandle(LabelUtilsHandle* h)
   {
-    iav((ProxyLink*)h);
+    ReleaseProxyLink((ProxyLink*)h);
   }
   internal static void ReleaseInCanvasHandle(InCanvasControlDataHandle* h)
   {
-    iav((ProxyLink*)h);
+    ReleaseProxyLink((ProxyLink*)h);
   }
   internal static void ReleaseCurveAPIHandle(CurveAPIUtilsHandle* h)
   {
-    iav((ProxyLink*)h);
+    ReleaseProxyLink((ProxyLink*)h);
   }
   internal static void ReleaseBooleanOpsHandle(BooleanOpsHandle* h)
   {
-    iav((ProxyLink*)h);
+    ReleaseProxyLink((ProxyLink*)h);
   }
   internal static void ConvertSolidToManaged(GeometryHandle* nativeObj, ref SolidProxy managedObj, _api_proxytype_tag_refclass tag)
   {
-    gdw(nativeObj, ref managedObj);
+    CreateSolidProxyFromGeometry(nativeObj, ref managedObj);
   }
   internal static void ConvertCurveToManaged(CurveHandle* nativeObj, ref CurveProxy managedObj, _api_proxytype_tag_refclass tag)
   {
-    gel(nativeObj, ref managedObj);
+    CreateCurveProxy(nativeObj, ref managedObj);
   }
   internal static void ConvertLineToManaged(LineHandle* nativeObj, ref LineProxy managedObj, _api_proxytype_tag_refclass tag)
   {
-    gep(nativeObj, ref managedObj);
+    CreateLineProxy(nativeObj, ref managedObj);
   }
   internal static void ConvertArcToManaged(ArcHandle* nativeObj, ref ArcProxy managedObj, _api_proxytype_tag_refclass tag)
   {
-    gek(nativeObj, ref managedObj);
+    CreateArcProxy(nativeObj, ref managedObj);
   }
   internal static double* ForwardDoublePointer(double* t)
   {
@@ -603,11 +603,11 @@ internal unsafe partial class Module1
   }
   internal static void ConvertNurbSplineToManaged(NurbSplineHandle* nativeObj, ref NurbSplineProxy managedObj, _api_proxytype_tag_refclass tag)
   {
-    ger(nativeObj, ref managedObj);
+    CreateNurbSplineProxy(nativeObj, ref managedObj);
   }
   internal static void ConvertHermiteSplineToManaged(HermiteSplineHandle* nativeObj, ref HermiteSplineProxy managedObj, _api_proxytype_tag_refclass tag)
   {
-    gen(nativeObj, ref managedObj);
+    CreateHermiteSplineProxy(nativeObj, ref managedObj);
   }
   internal static void ConvertFaceSecondDerivativesToManaged(FaceSecondDerivativesHandle* nativeObj, ref FaceSecondDerivativesProxy managedObj, _api_proxytype_tag_refclass tag)
   {
@@ -615,13 +615,13 @@ internal unsafe partial class Module1
   }
   internal static void ConvertAssetToManaged(AssetHandle* nativeObj, ref Autodesk.Revit.Proxy.DB.Visual.AssetProxy managedObj, _api_proxytype_tag_refclass tag)
   {
-    gfw(nativeObj, ref managedObj);
+    CreateAssetProxy(nativeObj, ref managedObj);
   }
   internal static void ConvertSolidBodyToManaged(SolidBodyHandle* nativeObj, ref SolidProxy managedObj, _api_proxytype_tag_refclass tag)
   {
-    ggd(nativeObj, ref managedObj);
+    CreateSolidProxy(nativeObj, ref managedObj);
   }
-  internal static NativeVertexPairSet* ForwardAogPointer(NativeVertexPairSet* t)
+  internal static crs_impl.NativeVertexPairSet* ForwardAogPointer(crs_impl.NativeVertexPairSet* t)
   {
     return t;
   }
@@ -651,15 +651,15 @@ internal unsafe partial class Module1
   }
   internal static void ConvertElementFilterToManaged(ElementFilterHandle* nativeObj, ref ElementFilterProxy managedObj, _api_proxytype_tag_refclass tag)
   {
-    gik(nativeObj, ref managedObj);
+    CreateElementFilterProxy(nativeObj, ref managedObj);
   }
   internal static void ConvertReferenceToManaged(ReferenceHandle* nativeObj, ref ReferenceProxy managedObj, _api_proxytype_tag_refclass tag)
   {
-    git(nativeObj, ref managedObj);
+    CreateReferenceProxy(nativeObj, ref managedObj);
   }
   internal static void ConvertTransformToManaged(TransformHandle* nativeObj, ref TransformProxy managedObj, _api_proxytype_tag_refclass tag)
   {
-    geu(nativeObj, ref managedObj);
+    CreateTransformProxy(nativeObj, ref managedObj);
   }
   internal static void ReadIntFromNative(int* nativeObj, ref int managedObj, _api_proxytype_tag_implicit tag)
   {
@@ -689,7 +689,7 @@ internal unsafe partial class Module1
   {
     return !hbw(h, other);
   }
-  internal static bool IsNotEqualBcsIterator(CoordinateSystems.bcs* h, AvuNative* other)
+  internal static bool IsNotEqualBcsIterator(CoordinateSystems.bcs* h, CoordinateSystems.AvuNative* other)
   {
     return !hby(h, other);
   }
@@ -812,9 +812,9 @@ internal unsafe partial class Module1
   {
     return (std.bcm*)h;
   }
-  internal static bcn* CastBatToBcn(std.bat* h)
+  internal static std.bcn* CastBatToBcn(std.bat* h)
   {
-    return (bcn*)h;
+    return (std.bcn*)h;
   }
   internal static std.bau** GetContainerBufferAddress(CoordinateSystems.avv* h)
   {
@@ -1061,9 +1061,9 @@ internal unsafe partial class Module1
     *(ReferenceWithContextHandle**)h = _Ptr;
     return h;
   }
-  internal static bcn* CastBgbToBcn(std.bgb* h)
+  internal static std.bcn* CastBgbToBcn(std.bgb* h)
   {
-    return (bcn*)h;
+    return (std.bcn*)h;
   }
   internal static std.bgc* ClearBgcHandle(std.bgc* h)
   {

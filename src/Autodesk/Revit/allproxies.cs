@@ -83,6 +83,16 @@ namespace Autodesk.Revit
             return target;
         }
 
+        /// <summary>
+        /// Makes the same two checks as getValidPtr, but answers false instead of throwing.
+        /// </summary>
+        internal unsafe bool isValid()
+        {
+            bool valid = m_weakPtr != null && Module1.GetProxyLinkTarget((ProxyLink*)m_weakPtr) != null;
+            GC.KeepAlive(this);
+            return valid;
+        }
+
         private unsafe void deleteWeakPointer()
         {
             try
@@ -129,6 +139,25 @@ namespace Autodesk.Revit
             Dispose(false);
         }
 
+        /// <summary>
+        /// The same checks as WeakObjectHandle.getValidPtr, on the graphics link.
+        /// </summary>
+        internal unsafe TemporaryGraphicsManager* getValidPtr()
+        {
+            Module1.validateManagedInstance(m_weakPtr);
+            TemporaryGraphicsManager* target = (TemporaryGraphicsManager*)Module1.GetProxyLinkTarget((ProxyLink*)m_weakPtr);
+            Module1.validateNativeInstance(target);
+            GC.KeepAlive(this);
+            return target;
+        }
+
+        internal unsafe bool isValid()
+        {
+            bool valid = m_weakPtr != null && Module1.GetProxyLinkTarget((ProxyLink*)m_weakPtr) != null;
+            GC.KeepAlive(this);
+            return valid;
+        }
+
         private unsafe void deleteWeakPointer()
         {
             try
@@ -171,6 +200,22 @@ namespace Autodesk.Revit.Proxy.DB
     {
         protected readonly Autodesk.Revit.WeakObjectHandle m_wpRefObject;
         protected unsafe global::InCanvasControlData* m_pOwnedObject;
+
+        /// <summary>
+        /// An owned object goes to m_pOwnedObject; any other is reached through the weak link.
+        /// </summary>
+        internal unsafe InCanvasControlDataProxy(global::InCanvasControlData* pNativeObj, bool owned)
+        {
+            m_wpRefObject = new Autodesk.Revit.WeakObjectHandle();
+            if (owned)
+            {
+                m_pOwnedObject = pNativeObj;
+            }
+            else
+            {
+                m_wpRefObject.assign(pNativeObj);
+            }
+        }
 
         ~InCanvasControlDataProxy()
         {
@@ -312,6 +357,14 @@ namespace Autodesk.Revit.Proxy.DB
     {
         protected unsafe global::ReferenceWithContext* m_pOwnedObject;
 
+        /// <summary>
+        /// The proxy always owns its object, so owned is not read.
+        /// </summary>
+        internal unsafe ReferenceWithContextProxy(global::ReferenceWithContext* pNativeObj, bool owned)
+        {
+            m_pOwnedObject = pNativeObj;
+        }
+
         ~ReferenceWithContextProxy()
         {
             Dispose(false);
@@ -397,6 +450,19 @@ namespace Autodesk.Revit.Proxy.DB
         protected readonly Autodesk.Revit.WeakGraphicsHandle m_wpRefObject;
         protected unsafe global::TemporaryGraphicsManager* m_pOwnedObject;
 
+        /// <summary>
+        /// An owned manager goes to m_pOwnedObject; otherwise the proxy relies on the weak graphics
+        /// link, which has no assign.
+        /// </summary>
+        internal unsafe TemporaryGraphicsManagerProxy(global::TemporaryGraphicsManager* pNativeObj, bool owned)
+        {
+            m_wpRefObject = new Autodesk.Revit.WeakGraphicsHandle();
+            if (owned)
+            {
+                m_pOwnedObject = pNativeObj;
+            }
+        }
+
         ~TemporaryGraphicsManagerProxy()
         {
             Dispose(false);
@@ -409,7 +475,7 @@ namespace Autodesk.Revit.Proxy.DB
         }
 
         /// <summary>
-        /// Uses FreeMemory rather than a sized delete after destruction; from the finalizer the
+        /// Uses FreeMemory2 rather than a sized delete after destruction; from the finalizer the
         /// object goes to the discard queue when one exists, else is destroyed only if IsFlagSet.
         /// </summary>
         internal virtual unsafe void ReleaseUnmanagedResources(bool disposing)
@@ -420,7 +486,7 @@ namespace Autodesk.Revit.Proxy.DB
                 if (disposing)
                 {
                     global::Module1.DestructTemporaryGraphicsManager(owned);
-                    global::Module1.FreeMemory(owned);
+                    global::Module1.FreeMemory2(owned);
                 }
                 else if (global::Module1.GetDiscardedObjectsOwner() != null)
                 {
@@ -434,7 +500,7 @@ namespace Autodesk.Revit.Proxy.DB
                     if (remaining != null)
                     {
                         global::Module1.DestructTemporaryGraphicsManager(remaining);
-                        global::Module1.FreeMemory(remaining);
+                        global::Module1.FreeMemory2(remaining);
                     }
                 }
                 m_pOwnedObject = null;

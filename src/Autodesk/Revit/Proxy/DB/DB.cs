@@ -18,4 +18,14 @@ namespace Autodesk.Revit.Proxy.DB
         /// </summary>
         All = 0x1F
     }
+    /// <summary>
+    /// The next two mirror the native FailureSeverity.Enum and ModifierType.Enum, with which they
+    /// are exchanged as ints.
+    /// </summary>
+    internal enum FailureSeverityProxy
+    {
+    }
+    internal enum ModifierTypeProxy
+    {
+    }
 }

@@ -5,6 +5,17 @@ namespace Autodesk.Revit.Proxy.DB.ExtensibleStorage
 {
 	internal class DataStorageProxy : ElementProxy
 	{
+		protected unsafe global::DataStorage* m_pNativeObject;
+
+		/// <summary>
+		/// A data storage is an element that its document keeps, so the proxy only holds the pointer
+		/// and owned is not read.
+		/// </summary>
+		internal unsafe DataStorageProxy(global::DataStorage* pNativeObj, bool owned)
+		{
+			m_pNativeObject = pNativeObj;
+		}
+
 		private void Destroy()
 		{
 			ReleaseUnmanagedResources(disposing: true);
@@ -85,9 +96,9 @@ namespace Autodesk.Revit.Proxy.DB
 				{
 					global::Module1.delete((void*)m_pOwnedObject, 72uL);
 				}
-				else if ((nint)global::Module1.iat() != 0)
+				else if ((nint)global::Module1.GetDiscardedObjectsOwner() != 0)
 				{
-					global::Module1.glc(global::Module1.hto(global::Module1.iat()), m_pOwnedObject);
+					global::Module1.glc(global::Module1.GetDiscardedObjectsHospice(global::Module1.GetDiscardedObjectsOwner()), m_pOwnedObject);
 				}
 				else if (global::Module1.IsFlagSet())
 				{
