@@ -21,7 +21,7 @@ namespace Autodesk.Revit.Proxy.DB
             T* owned = m_pOwnedObject;
             if (owned == null)
             {
-                string message = "Cannot access disposed object of type " + typeof(T).Name + ".";
+                string message = "Cannot access disposed object of type " + GetType().Name.Replace("Proxy", "") + ".";
                 throw new InvalidObjectExceptionProxy(new FunctionIdProxy("NativeObjectProxies.cs", 20, "Autodesk::Revit::Proxy::DB::NativeObjectProxy::getValidObject"), message);
             }
             GC.KeepAlive(this);
