@@ -22,7 +22,7 @@ namespace Autodesk.Revit.Proxy.DB
             if (owned == null)
             {
                 string message = "Cannot access disposed object of type " + GetType().Name.Replace("Proxy", "") + ".";
-                throw new InvalidObjectExceptionProxy(new FunctionIdProxy("NativeObjectProxies.cs", 20, "Autodesk::Revit::Proxy::DB::NativeObjectProxy::getValidObject"), message);
+                throw new InvalidObjectExceptionProxy(new FunctionIdProxy("NativeObjectProxies.cs", 25, "Autodesk::Revit::Proxy::DB::NativeObjectProxy::getValidObject"), message);
             }
             GC.KeepAlive(this);
             return owned;
