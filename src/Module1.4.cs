@@ -138,8 +138,8 @@ internal unsafe partial class Module1
     return (TransientGRepKeeper*)GetProxyLinkTarget((ProxyLink*)h);
   }
   /// <summary>
-  /// A null ptr stores a null target. A non-null ptr goes through ToReferenceableClass first, so the link stores
-  /// its result and not the raw pointer.
+  /// A null ptr stores a null target. A non-null ptr goes through ToReferenceableClass first, so
+  /// the link stores its result and not the raw pointer.
   /// </summary>
   internal static TransientGRepKeeperHandle* SetTransientGRepKeeper(TransientGRepKeeperHandle* h, TransientGRepKeeper* ptr)
   {
@@ -402,8 +402,8 @@ internal unsafe partial class Module1
     return h;
   }
   /// <summary>
-  /// ReleaseProxyLink always detaches the link. Bit 1 of flags also frees the 8-byte handle, and the same
-  /// pointer is returned whether or not it was freed.
+  /// ReleaseProxyLink always detaches the link. Bit 1 of flags also frees the 8-byte handle, and
+  /// the same pointer is returned whether or not it was freed.
   /// </summary>
   internal static void* DeleteTransientGRepKeeperHandle(TransientGRepKeeperHandle* h, uint flags)
   {
@@ -510,8 +510,8 @@ internal unsafe partial class Module1
     return (void*)h;
   }
   /// <summary>
-  /// The referenced 24-byte object is torn down by DestroyReferenceWithContext and deleted only if present. The slot is
-  /// then zeroed, so no stale pointer remains in a holder that is kept.
+  /// The referenced 24-byte object is torn down by DestroyReferenceWithContext and deleted only if
+  /// present. The slot is then zeroed, so no stale pointer remains in a holder that is kept.
   /// </summary>
   internal static void* DeleteReferenceWithContextHandle(ReferenceWithContextHandle* h, uint flags)
   {
