@@ -202,7 +202,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// A zero handle gives null; otherwise the conversion reads the still-owned handle.
+    /// A zero handle gives null; otherwise the conversion takes the object over and clears the
+    /// handle.
     /// </summary>
     internal static unsafe void ReferenceWithContextFromNative(ReferenceWithContextHandle* nativeObj, ref ReferenceWithContextProxy managedObj)
     {

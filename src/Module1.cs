@@ -1116,7 +1116,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// A char is one 16-bit unit, so it is copied as a short.
+    /// A byte-string unit is one byte, so one byte is copied.
     /// </summary>
     internal static unsafe void CopySbyte(sbyte* _Left, sbyte* _Right)
     {

@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using Autodesk.Revit;
 using Autodesk.Revit.Proxy.DB;
 using Autodesk.Revit.Proxy.DB.ExtensibleStorage;
@@ -65,6 +66,22 @@ public unsafe class LifetimeTests : IDisposable
         InCanvasControlData* destroyed = (InCanvasControlData*)Module1.@new(48);
         new InCanvasControlDataProxy(destroyed, true).ReleaseUnmanagedResources(false);
         Assert.False(Module1.IsLiveBlock(destroyed));
+
+        // A proxy that is dropped without Dispose takes the same path from its finalizer.
+        FaceSecondDerivatives* dropped = (FaceSecondDerivatives*)Module1.@new(72);
+        Module1.DiscardedObjectsOwner = Module1.@new(8);
+        DropProxyOf(dropped);
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+        Assert.Contains(((nint)Module1.DiscardedObjectsOwner, (nint)dropped), Module1.DiscardedObjects);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private static void DropProxyOf(FaceSecondDerivatives* derivatives)
+    {
+        long handle = (long)derivatives;
+        FaceSecondDerivativesProxy proxy = null;
+        Module1.ConvertNativeToFaceSecondDerivatives((FaceSecondDerivativesHandle*)&handle, ref proxy);
     }
 
     [Fact]

@@ -76,6 +76,11 @@ namespace Autodesk.Revit.Proxy.DB
 			}
 		}
 
+		~FaceSecondDerivativesProxy()
+		{
+			Dispose(disposing: false);
+		}
+
 		private void Destroy()
 		{
 			ReleaseUnmanagedResources(disposing: true);
