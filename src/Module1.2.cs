@@ -17,8 +17,8 @@ internal partial class Module1
 /// </summary>
 internal static unsafe void ConvertHermiteSplineToNative(HermiteSplineProxy managedObj, GHermiteSpline** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   // The cast to GeometryObjectProxy selects that type's equality operator, so the null test goes
-   // through the base proxy's comparison rather than a plain reference check.
+   // The cast to GeometryObjectProxy selects that type's equality operator; the base proxy defines
+   // none, so the null test is a plain reference check.
    if (managedObj == (GeometryObjectProxy)null)
    {
       if (!(convParam == null))
@@ -138,8 +138,8 @@ internal static unsafe void ConvertDocumentToNative(DocumentProxy managedObj, AD
    *(long*)nativeObj = (long)managedObj.getNativeObjectAsADocument();
 }
 /// <summary>
-/// Factory that wraps a native DataStorage in a proxy. The owned flag is passed through unchanged
-/// and marks whether the proxy takes ownership of the native object.
+/// Factory that wraps a native DataStorage in a proxy. The owned flag is passed through unchanged;
+/// the proxy does not read it, as the document keeps the element.
 /// </summary>
 internal static unsafe object DataStorageProxy_DataStorage_Creator(DataStorage* pNativeObj, [MarshalAs(UnmanagedType.U1)] bool owned)
 {
@@ -345,8 +345,8 @@ internal static unsafe void* DeleteInCanvasControlData(InCanvasControlData* targ
 }
 internal static unsafe void ConvertInCanvasControlDataToNative(InCanvasControlDataProxy managedObj, InCanvasControlData** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   // Uses InCanvasControlDataProxy's equality operator for the null test, not a pure reference
-   // comparison.
+   // Uses InCanvasControlDataProxy's equality operator for the null test; the proxy defines none,
+   // so it is a pure reference comparison.
    if (managedObj == (InCanvasControlDataProxy)null)
    {
       if (!(convParam == null))
@@ -598,8 +598,9 @@ internal static unsafe void ConvertBooleanOperationsTypeToNative(ref BooleanOper
    *nativeObj = (BooleanOperationsType.Enum)num;
 }
 /// <summary>
-/// A zero handle gives a null proxy without calling the converter, so SolidFromNative is only ever
-/// given a non-zero handle. The same pattern is used for the other NativeTo converters below.
+/// A zero handle gives a null proxy without calling the converter, so SolidFromGeometryNative is
+/// only ever given a non-zero handle. The same pattern is used for the other NativeTo converters
+/// below.
 /// </summary>
 internal static unsafe void ConvertNativeToSolid(GeometryHandle* nativeObj, ref SolidProxy managedObj)
 {

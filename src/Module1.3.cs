@@ -706,8 +706,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Pins the Type object with a normal GC handle and stores the handle value in the box; the box
-    /// must later be freed with FreeGCHandle, or the object is never collected.
+    /// Keeps the Type object alive with a normal GC handle and stores the handle value in the box;
+    /// the box must later be freed with FreeGCHandle, or the object is never collected.
     /// </summary>
     internal static unsafe APIUnmanagedBoxes.UnmanagedBox* AllocGCHandle(APIUnmanagedBoxes.UnmanagedBox* h, System.Type pObject)
     {
