@@ -21,7 +21,7 @@ public unsafe class ConverterTests
         Module1.ConvertSolidToNativeGeometry(ref solid, &slot, Throws);
         Assert.Equal((nint)geometry, (nint)slot);
 
-        // Module1.cs writes the option as (ManagedProxyToNativeOption)1, Module1.2.cs as UseNull.
+        // Module1.cs and Module1.Converters.cs each have a converter here.
         SolidProxy noSolid = null;
         Module1.ConvertSolidToNativeShape(ref noSolid, &slot, UseNull);
         Assert.Equal(0, (nint)slot);
