@@ -101,12 +101,12 @@ internal static unsafe void* DeleteCurveAPIUtils(CurveAPIUtils* target, uint fla
 /// Zeroes the 8-byte handle in place without releasing anything it referred to, so whoever owned
 /// the old value must already have released it.
 /// </summary>
-internal static unsafe NativeHandleValue* ClearAmxHandle(NativeHandleValue* target)
+internal static unsafe NativeHandleValue* ClearNativeHandleValue(NativeHandleValue* target)
 {
    *(long*)target = 0;
    return target;
 }
-internal static unsafe XYZArrayNative* ClearQfHandle(XYZArrayNative* target)
+internal static unsafe XYZArrayNative* ClearXYZArray(XYZArrayNative* target)
 {
    *(long*)target = 0;
    return target;
@@ -149,7 +149,7 @@ internal static unsafe object DataStorageProxy_DataStorage_Creator(DataStorage* 
 /// Frees the GC handle held in the box. After this call the box must not be used again unless it is
 /// reassigned.
 /// </summary>
-internal static unsafe void ReleaseAntHandle(APIUnmanagedBoxes.UnmanagedBox* target)
+internal static unsafe void ReleaseUnmanagedBox(APIUnmanagedBoxes.UnmanagedBox* target)
 {
    FreeGCHandle((GCHandleRef*)target);
 }
@@ -157,7 +157,7 @@ internal static unsafe void ReleaseAntHandle(APIUnmanagedBoxes.UnmanagedBox* tar
 /// Copies the GC handle from source into target and returns target, which lets assignments be
 /// chained.
 /// </summary>
-internal static unsafe APIUnmanagedBoxes.UnmanagedBox* AssignAntHandle(APIUnmanagedBoxes.UnmanagedBox* target, APIUnmanagedBoxes.UnmanagedBox* source)
+internal static unsafe APIUnmanagedBoxes.UnmanagedBox* AssignUnmanagedBox(APIUnmanagedBoxes.UnmanagedBox* target, APIUnmanagedBoxes.UnmanagedBox* source)
 {
    CopyGCHandle((GCHandleRef*)target, (GCHandleRef*)source);
    return target;
@@ -267,22 +267,22 @@ internal static unsafe void ConvertVertexPairToNative(VertexPairProxy managedObj
    }
    *(long*)nativeObj = (long)managedObj.getNativeObjectAsVertexPair();
 }
-internal static unsafe CurveLoopListNative* ClearAocHandle(CurveLoopListNative* target)
+internal static unsafe CurveLoopListNative* ClearCurveLoopList(CurveLoopListNative* target)
 {
    *(long*)target = 0;
    return target;
 }
-internal static unsafe OwnedNativeHandle* ClearAodHandle(OwnedNativeHandle* target)
+internal static unsafe OwnedNativeHandle* ClearOwnedNativeHandle(OwnedNativeHandle* target)
 {
    *(long*)target = 0;
    return target;
 }
-internal static unsafe CurveLoopHolderHandle* ClearAoeHandle(CurveLoopHolderHandle* target)
+internal static unsafe CurveLoopHolderHandle* ClearCurveLoopHolderHandle(CurveLoopHolderHandle* target)
 {
    *(long*)target = 0;
    return target;
 }
-internal static unsafe VertexPairSetListNative* ClearAofHandle(VertexPairSetListNative* target)
+internal static unsafe VertexPairSetListNative* ClearVertexPairSetList(VertexPairSetListNative* target)
 {
    *(long*)target = 0;
    return target;
@@ -408,7 +408,7 @@ internal static unsafe std.filesystem.path* MoveAssignFilesystemPath(std.filesys
    MoveAssignPathStorage((std.PathStorage*)target, (std.PathStorage*)source);
    return target;
 }
-internal static unsafe NativeObjectHandle* ClearAoxHandle(NativeObjectHandle* target)
+internal static unsafe NativeObjectHandle* ClearNativeObjectHandle(NativeObjectHandle* target)
 {
    *(long*)target = 0;
    return target;
@@ -492,22 +492,22 @@ internal static unsafe void* DeleteReferenceWithContext(ReferenceWithContext* ta
 /// The two release functions take different wrapper types but release the same underlying link
 /// through the same call.
 /// </summary>
-internal static unsafe void ReleaseProxyLinkA(ProxyLinkWrapper* target)
+internal static unsafe void ReleaseProxyLinkWrapper(ProxyLinkWrapper* target)
 {
    ReleaseProxyLink((ProxyLink*)target);
 }
-internal static unsafe void ReleaseProxyLinkB(ProxyLinkGuard* target)
+internal static unsafe void ReleaseProxyLinkGuard(ProxyLinkGuard* target)
 {
    ReleaseProxyLink((ProxyLink*)target);
 }
-internal static unsafe ProxyLinkGuard* AssignProxyLinkB(ProxyLinkGuard* target, ProxyLinkGuard* source)
+internal static unsafe ProxyLinkGuard* AssignProxyLinkGuard(ProxyLinkGuard* target, ProxyLinkGuard* source)
 {
    AssignProxyLinkWrapper((ProxyLinkWrapper*)target, (ProxyLinkWrapper*)source);
    return target;
 }
 /// <summary>
 /// Bit 0 decides whether memory is freed at all. Bit 4 then picks a sized delete of 72 bytes;
-/// otherwise FreeMemory2 frees it, for example with flags 1 the FreeMemory2 path runs and with
+/// otherwise FreeMemory frees it, for example with flags 1 the FreeMemory path runs and with
 /// flags 5 the sized delete runs.
 /// </summary>
 internal static unsafe void* DeleteTemporaryGraphicsManager(TemporaryGraphicsManager* target, uint flags)
@@ -521,7 +521,7 @@ internal static unsafe void* DeleteTemporaryGraphicsManager(TemporaryGraphicsMan
       }
       else
       {
-         FreeMemory2(target);
+         FreeMemory(target);
       }
    }
    return target;
@@ -570,7 +570,7 @@ internal static unsafe void* DeleteTransientGRepKeeper(TransientGRepKeeper* targ
    }
    return target;
 }
-internal static unsafe GeometryObjectListNative* ClearAqpHandle(GeometryObjectListNative* target)
+internal static unsafe GeometryObjectListNative* ClearGeometryObjectList(GeometryObjectListNative* target)
 {
    *(long*)target = 0;
    return target;
@@ -579,7 +579,7 @@ internal static unsafe GeometryObjectListNative* ClearAqpHandle(GeometryObjectLi
 /// Reports true when the 8-byte handle value is 0. The second argument is never read.
 /// </summary>
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool IsAmqNull(GeometryHandle* x, void* __unnamed001)
+internal static unsafe bool IsNullGeometryHandle(GeometryHandle* x, void* unused)
 {
    long value = *(long*)x;
    return value == 0L;
@@ -617,7 +617,7 @@ internal static unsafe void ConvertPlaneToNative(ref PlaneProxy managedObj, Plan
 {
    PlaneToNative(ref managedObj, nativeObj, convParam, default);
 }
-internal static unsafe void ConvertSolidToNativeShape(ref SolidProxy managedObj, Geometry** nativeObj, ManagedProxyToNativeParameter convParam)
+internal static unsafe void ConvertSolidToNative(ref SolidProxy managedObj, Geometry** nativeObj, ManagedProxyToNativeParameter convParam)
 {
    SolidToNative(ref managedObj, nativeObj, convParam, default);
 }
@@ -626,37 +626,37 @@ internal static unsafe void ConvertSolidOptionsToNative(ref SolidOptionsProxy ma
    SolidOptionsToNative(ref managedObj, nativeObj, convParam, default);
 }
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool IsAmzNull(ArcHandle* x, void* __unnamed001)
+internal static unsafe bool IsNullArcHandle(ArcHandle* x, void* unused)
 {
    long value = *(long*)x;
    return value == 0L;
 }
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool IsAnaNull(CurveHandle* x, void* __unnamed001)
+internal static unsafe bool IsNullCurveHandle(CurveHandle* x, void* unused)
 {
    long value = *(long*)x;
    return value == 0L;
 }
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool IsAncNull(HermiteSplineHandle* x, void* __unnamed001)
+internal static unsafe bool IsNullHermiteSplineHandle(HermiteSplineHandle* x, void* unused)
 {
    long value = *(long*)x;
    return value == 0L;
 }
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool IsAneNull(LineHandle* x, void* __unnamed001)
+internal static unsafe bool IsNullLineHandle(LineHandle* x, void* unused)
 {
    long value = *(long*)x;
    return value == 0L;
 }
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool IsAngNull(NurbSplineHandle* x, void* __unnamed001)
+internal static unsafe bool IsNullNurbSplineHandle(NurbSplineHandle* x, void* unused)
 {
    long value = *(long*)x;
    return value == 0L;
 }
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool IsAniNull(TransformHandle* x, void* __unnamed001)
+internal static unsafe bool IsNullTransformHandle(TransformHandle* x, void* unused)
 {
    long value = *(long*)x;
    return value == 0L;
@@ -781,7 +781,7 @@ internal static unsafe void ConvertNativeToDataStorage(DataStorage* nativeObj, r
    DataStorageFromNative(nativeObj, ref managedObj, default);
 }
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool IsAnuNull(FaceSecondDerivativesHandle* x, void* __unnamed001)
+internal static unsafe bool IsNullFaceSecondDerivativesHandle(FaceSecondDerivativesHandle* x, void* unused)
 {
    long value = *(long*)x;
    return value == 0L;
@@ -810,7 +810,7 @@ internal static unsafe void ConvertNativeToFaceSecondDerivativesOrNull(FaceSecon
    }
 }
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool IsAmyNull(AssetHandle* x, void* __unnamed001)
+internal static unsafe bool IsNullAssetHandle(AssetHandle* x, void* unused)
 {
    long value = *(long*)x;
    return value == 0L;
@@ -837,7 +837,7 @@ internal static unsafe void ConvertNativeToAsset(AssetHandle* nativeObj, ref Ass
    }
 }
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool IsAobNull(SolidBodyHandle* x, void* __unnamed001)
+internal static unsafe bool IsNullSolidBodyHandle(SolidBodyHandle* x, void* unused)
 {
    long value = *(long*)x;
    return value == 0L;

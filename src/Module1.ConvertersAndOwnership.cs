@@ -73,7 +73,7 @@ internal partial class Module1
         managedObj = new ElementIdProxy(*nativeObj);
     }
 
-    internal static unsafe void CurveLoopListFromNative(ref IList<CurveLoopProxy> managedObj, CurveLoopListNative* nativeObj, ManagedProxyToNativeParameter convParam)
+    internal static unsafe void CurveLoopListToNative(ref IList<CurveLoopProxy> managedObj, CurveLoopListNative* nativeObj, ManagedProxyToNativeParameter convParam)
     {
         // The tag type selects the owning-array-by-reference conversion; its value is unused.
         _api_proxytype_tag_ownerarrref tag = default;
@@ -644,7 +644,7 @@ internal partial class Module1
     /// Clears the pointer word without freeing anything; whatever it pointed to must already be
     /// owned elsewhere.
     /// </summary>
-    internal static unsafe crs_impl.NativeVertexPairSet* ResetAogHandle(crs_impl.NativeVertexPairSet* h)
+    internal static unsafe crs_impl.NativeVertexPairSet* ResetVertexPairSet(crs_impl.NativeVertexPairSet* h)
     {
         *(long*)h = 0L;
         return h;
@@ -716,7 +716,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe crs_impl.ElementIdSetNative* ResetAqhHandle(crs_impl.ElementIdSetNative* h)
+    internal static unsafe crs_impl.ElementIdSetNative* ResetElementIdSet(crs_impl.ElementIdSetNative* h)
     {
         *(long*)h = 0L;
         return h;
@@ -773,7 +773,7 @@ internal partial class Module1
     /// Delegates to the wrapper move, which treats both guards as proxy link wrappers; returns the
     /// destination for chaining.
     /// </summary>
-    internal static unsafe ProxyLinkGuard* MoveAqmHandle(ProxyLinkGuard* h, ProxyLinkGuard* other)
+    internal static unsafe ProxyLinkGuard* MoveProxyLinkGuard(ProxyLinkGuard* h, ProxyLinkGuard* other)
     {
         MoveProxyLinkWrapper((ProxyLinkWrapper*)h, (ProxyLinkWrapper*)other);
         return h;

@@ -243,8 +243,8 @@ internal unsafe partial class Module1
         List<ModifierTypeProxy> list = new List<ModifierTypeProxy>();
         long iterator;
         long end;
-        InitBboFromAom(nativeObj, (std70.bbo*)&iterator);
-        CopyBboFromAom((BboSourceHandle*)((long*)nativeObj + 1), (std70.bbo*)&end);
+        InitBboFromSource(nativeObj, (std70.bbo*)&iterator);
+        CopyBboFromSource((BboSourceHandle*)((long*)nativeObj + 1), (std70.bbo*)&end);
         for (; !IsEqualBboIterator((std70.bbo*)&iterator, (std70.bbo*)&end); AdvanceBboIterator((std70.bbo*)&iterator))
         {
             ModifierTypeProxy value = default;
@@ -263,8 +263,8 @@ internal unsafe partial class Module1
         List<ReferenceWithContextProxy> list = new List<ReferenceWithContextProxy>();
         long iterator;
         long end;
-        InitBbqFromAue((BbqSourceHandle*)nativeObj, (std70.bbq*)&iterator);
-        CopyBbqFromAue((BbqSourceHandle*)((long*)nativeObj + 1), (std70.bbq*)&end);
+        InitBbqFromSource((BbqSourceHandle*)nativeObj, (std70.bbq*)&iterator);
+        CopyBbqFromSource((BbqSourceHandle*)((long*)nativeObj + 1), (std70.bbq*)&end);
         for (; !IsEqualBbqIterator((std70.bbq*)&iterator, (std70.bbq*)&end); AdvanceBbqIterator((std70.bbq*)&iterator))
         {
             ReferenceWithContextProxy proxy = null;

@@ -49,7 +49,7 @@ internal unsafe partial class Module1
   {
     return _Arg;
   }
-  internal static void ConvertView3dToNative(ref View3DProxy managedObj, DBView3d** nativeObj, ManagedProxyToNativeParameter convParam, _api_proxytype_tag_refclass tag)
+  internal static void ConvertView3DToNative(ref View3DProxy managedObj, DBView3d** nativeObj, ManagedProxyToNativeParameter convParam, _api_proxytype_tag_refclass tag)
   {
     ConvertView3DToNative(managedObj, nativeObj, convParam);
   }
@@ -621,7 +621,7 @@ internal unsafe partial class Module1
   {
     CreateSolidProxy(nativeObj, ref managedObj);
   }
-  internal static crs_impl.NativeVertexPairSet* ForwardAogPointer(crs_impl.NativeVertexPairSet* t)
+  internal static crs_impl.NativeVertexPairSet* ForwardVertexPairSetPointer(crs_impl.NativeVertexPairSet* t)
   {
     return t;
   }
@@ -742,12 +742,12 @@ internal unsafe partial class Module1
   /// <summary>
   /// The Init form stores hvm's result, while the Copy form below copies the raw value unchanged.
   /// </summary>
-  internal static std70.bbo* InitBboFromAom(BboSourceHandle* h, std70.bbo* n)
+  internal static std70.bbo* InitBboFromSource(BboSourceHandle* h, std70.bbo* n)
   {
     *(long*)n = (long)hvm(*(long*)h);
     return n;
   }
-  internal static std70.bbo* CopyBboFromAom(BboSourceHandle* h, std70.bbo* n)
+  internal static std70.bbo* CopyBboFromSource(BboSourceHandle* h, std70.bbo* n)
   {
     *(long*)n = *(long*)h;
     return n;
@@ -787,12 +787,12 @@ internal unsafe partial class Module1
   {
     return *(ReferenceWithContextHandle**)h;
   }
-  internal static std70.bbq* InitBbqFromAue(BbqSourceHandle* h, std70.bbq* n)
+  internal static std70.bbq* InitBbqFromSource(BbqSourceHandle* h, std70.bbq* n)
   {
     *(long*)n = (long)hvm(*(long*)h);
     return n;
   }
-  internal static std70.bbq* CopyBbqFromAue(BbqSourceHandle* h, std70.bbq* n)
+  internal static std70.bbq* CopyBbqFromSource(BbqSourceHandle* h, std70.bbq* n)
   {
     *(long*)n = *(long*)h;
     return n;

@@ -28,7 +28,7 @@ internal partial class Module1
     /// Pair this with AllocateMemory. Buffers from AllocateRawBytes are released through gdf
     /// instead.
     /// </summary>
-    internal static unsafe void FreeMemory2(void* p)
+    internal static unsafe void FreeMemory(void* p)
     {
         delete(p);
         return;
@@ -262,7 +262,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe std.NativeCppStruct* AssignLu(std.NativeCppStruct* h, std.NativeCppStruct* A_0)
+    internal static unsafe std.NativeCppStruct* AssignNativeCppStruct(std.NativeCppStruct* h, std.NativeCppStruct* A_0)
     {
         return h;
     }
@@ -718,7 +718,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe void ResetPr(ATL.ProxyReference* h)
+    internal static unsafe void ResetProxyReference(ATL.ProxyReference* h)
     {
         fzh(h);
         return;
@@ -1453,13 +1453,13 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// htp runs first in every case, and memory is released only when bit 0 of A_0 is set. The same
-    /// address is returned even after release, so a caller that sets bit 0 must not use it.
+    /// htp runs first in every case, and memory is released only when bit 0 of flags is set. The
+    /// same address is returned even after release, so a caller that sets bit 0 must not use it.
     /// </summary>
-    internal static unsafe void* DestroyBooleanOperationsUtils(BooleanOperationsUtils* h, uint A_0)
+    internal static unsafe void* DeleteBooleanOperationsUtils(BooleanOperationsUtils* h, uint flags)
     {
         htp(h);
-        if ((A_0 & 1u) != 0u)
+        if ((flags & 1u) != 0u)
         {
             delete(h, 16ul);
         }

@@ -23,7 +23,7 @@ public unsafe class ConverterTests
 
         // Module1.cs and Module1.Converters.cs each have a converter here.
         SolidProxy noSolid = null;
-        Module1.ConvertSolidToNativeShape(ref noSolid, &slot, UseNull);
+        Module1.ConvertSolidToNative(ref noSolid, &slot, UseNull);
         Assert.Equal(0, (nint)slot);
         GHermiteSpline* spline = (GHermiteSpline*)0x1234;
         Module1.ConvertHermiteSplineToNative(null, &spline, UseNull);
@@ -159,7 +159,7 @@ public unsafe class ConverterTests
 
         CurveLoop* first = (CurveLoop*)Module1.@new(40), second = (CurveLoop*)Module1.@new(40);
         IList<CurveLoopProxy> loops = new List<CurveLoopProxy> { new CurveLoopProxy(first), new CurveLoopProxy(second) };
-        Module1.CurveLoopListFromNative(ref loops, (CurveLoopListNative*)vector, Throws);
+        Module1.CurveLoopListToNative(ref loops, (CurveLoopListNative*)vector, Throws);
         Assert.Equal(new[] { (long)first, (long)second }, Vector(vector));
 
         GNode* line = (GNode*)Module1.@new(96), arc = (GNode*)Module1.@new(136);

@@ -111,9 +111,9 @@ public unsafe class HostTests
     {
         long box = 0, copy = 0;
         Module1.AllocGCHandle((APIUnmanagedBoxes.UnmanagedBox*)&box, typeof(string));
-        Module1.AssignAntHandle((APIUnmanagedBoxes.UnmanagedBox*)&copy, (APIUnmanagedBoxes.UnmanagedBox*)&box);
+        Module1.AssignUnmanagedBox((APIUnmanagedBoxes.UnmanagedBox*)&copy, (APIUnmanagedBoxes.UnmanagedBox*)&box);
         Assert.NotEqual(box, copy);
-        Module1.ReleaseAntHandle((APIUnmanagedBoxes.UnmanagedBox*)&box);
+        Module1.ReleaseUnmanagedBox((APIUnmanagedBoxes.UnmanagedBox*)&box);
         Assert.Equal(0, box);
         Assert.Same(typeof(string), GCHandle.FromIntPtr((nint)copy).Target);
 

@@ -475,7 +475,7 @@ namespace Autodesk.Revit.Proxy.DB
         }
 
         /// <summary>
-        /// Uses FreeMemory2 rather than a sized delete after destruction; from the finalizer the
+        /// Uses FreeMemory rather than a sized delete after destruction; from the finalizer the
         /// object goes to the discard queue when one exists, else is destroyed only if IsFlagSet.
         /// </summary>
         internal virtual unsafe void ReleaseUnmanagedResources(bool disposing)
@@ -486,7 +486,7 @@ namespace Autodesk.Revit.Proxy.DB
                 if (disposing)
                 {
                     global::Module1.DestructTemporaryGraphicsManager(owned);
-                    global::Module1.FreeMemory2(owned);
+                    global::Module1.FreeMemory(owned);
                 }
                 else if (global::Module1.GetDiscardedObjectsOwner() != null)
                 {
@@ -500,7 +500,7 @@ namespace Autodesk.Revit.Proxy.DB
                     if (remaining != null)
                     {
                         global::Module1.DestructTemporaryGraphicsManager(remaining);
-                        global::Module1.FreeMemory2(remaining);
+                        global::Module1.FreeMemory(remaining);
                     }
                 }
                 m_pOwnedObject = null;

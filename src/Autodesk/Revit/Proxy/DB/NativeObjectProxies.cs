@@ -37,7 +37,7 @@ namespace Autodesk.Revit.Proxy.DB
             m_pOwnedObject = null;
             if (owned != null)
             {
-                global::Module1.FreeMemory2(owned);
+                global::Module1.FreeMemory(owned);
             }
             GC.SuppressFinalize(this);
         }
