@@ -17,27 +17,24 @@ internal partial class Module1
 /// </summary>
 internal static unsafe void ConvertHermiteSplineToNative(HermiteSplineProxy managedObj, GHermiteSpline** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   // The cast to GeometryObjectProxy selects that type's equality operator; the base proxy defines
-   // none, so the null test is a plain reference check.
-   if (managedObj == (GeometryObjectProxy)null)
+   if (managedObj == null)
    {
-      if (!(convParam == null))
+      if (convParam != null)
       {
          if (convParam.Option == ManagedProxyToNativeOption.UseNull)
         {
-            *(long*)nativeObj = 0L;
+            *nativeObj = null;
             return;
          }
          // This text becomes the function id carried by the thrown exception, so it should keep
          // naming the converter that reports the error.
-         string moduleFileNameWithoutExtension = "APIGHermiteSplineProxyTypeConverter::ManagedToNative";
-         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIGHermiteSplineProxyTypeConverter.h", 99, moduleFileNameWithoutExtension), convParam.ArgName, convParam.ToString());
+         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIGHermiteSplineProxyTypeConverter.h", 99, "APIGHermiteSplineProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
       }
       // Neither a null pointer nor an exception is produced here, and *nativeObj keeps whatever
       // the caller put there.
       return;
    }
-   *(long*)nativeObj = (long)managedObj.getNativeObjectAsConstGHermiteSpline();
+   *nativeObj = managedObj.getNativeObjectAsConstGHermiteSpline();
 }
 /// <summary>
 /// Follows the same null rules as the other ManagedToNative converters: UseNull writes 0, any other
@@ -45,43 +42,37 @@ internal static unsafe void ConvertHermiteSplineToNative(HermiteSplineProxy mana
 /// </summary>
 internal static unsafe void ConvertHermiteSplineTangentsToNative(HermiteSplineTangentsProxy managedObj, HermiteSplineTangents** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   if (managedObj == (HermiteSplineTangentsProxy)null)
+   if (managedObj == null)
    {
-      if (!(convParam == null))
+      if (convParam != null)
       {
          if (convParam.Option == ManagedProxyToNativeOption.UseNull)
          {
-            *(long*)nativeObj = 0L;
+            *nativeObj = null;
             return;
          }
-         string moduleFileNameWithoutExtension = "APIHermiteSplineTangentsProxyTypeConverter::ManagedToNative";
-         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\API\\APIDBAPI\\inc\\APIHermiteSplineTangentsProxyTypeConverter.h", 82, moduleFileNameWithoutExtension), convParam.ArgName, convParam.ToString());
+         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\API\\APIDBAPI\\inc\\APIHermiteSplineTangentsProxyTypeConverter.h", 82, "APIHermiteSplineTangentsProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
       }
       return;
    }
-   *(long*)nativeObj = (long)managedObj.getNativeObjectAsHermiteSplineTangents();
+   *nativeObj = managedObj.getNativeObjectAsHermiteSplineTangents();
 }
-/// <summary>
-/// The (object) cast forces a reference comparison, so no overloaded equality operator on
-/// TransformProxy runs during the null test.
-/// </summary>
 internal static unsafe void ConvertTransformToNative(TransformProxy managedObj, Trf** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   if ((object)managedObj == null)
+   if (managedObj == null)
    {
-      if (!(convParam == null))
+      if (convParam != null)
       {
          if (convParam.Option == ManagedProxyToNativeOption.UseNull)
         {
-            *(long*)nativeObj = 0L;
+            *nativeObj = null;
             return;
          }
-         string moduleFileNameWithoutExtension = "APITrfProxyTypeConverter::ManagedToNative";
-         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\UtilityAPI\\inc\\APITrfProxyTypeConverter.h", 69, moduleFileNameWithoutExtension), convParam.ArgName, convParam.ToString());
+         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\UtilityAPI\\inc\\APITrfProxyTypeConverter.h", 69, "APITrfProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
       }
       return;
    }
-   *(long*)nativeObj = (long)managedObj.getNativeObjectAsTrf();
+   *nativeObj = managedObj.getNativeObjectAsTrf();
 }
 /// <summary>
 /// Follows the scalar deleting-destructor pattern. The destructor always runs, and bit 0 of flags
@@ -121,21 +112,20 @@ internal static unsafe EoaType* SetEoaTypeValue(EoaType* target, int type)
 }
 internal static unsafe void ConvertDocumentToNative(DocumentProxy managedObj, ADocument** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   if ((object)managedObj == null)
+   if (managedObj == null)
    {
-      if (!(convParam == null))
+      if (convParam != null)
       {
          if (convParam.Option == ManagedProxyToNativeOption.UseNull)
         {
-            *(long*)nativeObj = 0L;
+            *nativeObj = null;
             return;
          }
-         string moduleFileNameWithoutExtension = "APIADocumentProxyTypeConverter::ManagedToNative";
-         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Revit\\RevitDBAPI\\inc\\APIADocumentProxyTypeConverter.h", 79, moduleFileNameWithoutExtension), convParam.ArgName, convParam.ToString());
+         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Revit\\RevitDBAPI\\inc\\APIADocumentProxyTypeConverter.h", 79, "APIADocumentProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
       }
       return;
    }
-   *(long*)nativeObj = (long)managedObj.getNativeObjectAsADocument();
+   *nativeObj = managedObj.getNativeObjectAsADocument();
 }
 /// <summary>
 /// Factory that wraps a native DataStorage in a proxy. The owned flag is passed through unchanged;
@@ -180,21 +170,20 @@ internal static unsafe void ConvertNativeToFaceSecondDerivatives(FaceSecondDeriv
 }
 internal static unsafe void ConvertFaceToNative(FaceProxy managedObj, GFace** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   if (managedObj == (GeometryObjectProxy)null)
+   if (managedObj == null)
    {
-      if (!(convParam == null))
+      if (convParam != null)
       {
          if (convParam.Option == ManagedProxyToNativeOption.UseNull)
          {
-            *(long*)nativeObj = 0L;
+            *nativeObj = null;
             return;
          }
-         string moduleFileNameWithoutExtension = "APIGFaceProxyTypeConverter::ManagedToNative";
-         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIGFaceProxyTypeConverter.h", 99, moduleFileNameWithoutExtension), convParam.ArgName, convParam.ToString());
+         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIGFaceProxyTypeConverter.h", 99, "APIGFaceProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
       }
       return;
    }
-   *(long*)nativeObj = (long)managedObj.getNativeObjectAsConstGFace();
+   *nativeObj = managedObj.getNativeObjectAsConstGFace();
 }
 /// <summary>
 /// Assignment that copies nothing and returns target unchanged, so the source's state never reaches
@@ -207,21 +196,20 @@ internal static unsafe CurveLoopOpenFlagSettingAccessor* AssignCurveLoopOpenFlag
 }
 internal static unsafe void ConvertCurveLoopToNative(CurveLoopProxy managedObj, CurveLoop** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   if ((object)managedObj == null)
+   if (managedObj == null)
    {
-      if (!(convParam == null))
+      if (convParam != null)
       {
          if (convParam.Option == ManagedProxyToNativeOption.UseNull)
         {
-            *(long*)nativeObj = 0L;
+            *nativeObj = null;
             return;
          }
-         string moduleFileNameWithoutExtension = "APICurveLoopProxyTypeConverter::ManagedToNative";
-         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APICurveLoopProxyTypeConverter.h", 79, moduleFileNameWithoutExtension), convParam.ArgName, convParam.ToString());
+         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APICurveLoopProxyTypeConverter.h", 79, "APICurveLoopProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
       }
       return;
    }
-   *(long*)nativeObj = (long)managedObj.getNativeObjectAsCurveLoop();
+   *nativeObj = managedObj.getNativeObjectAsCurveLoop();
 }
 /// <summary>
 /// Copies the ElementId by value into a new proxy, so later changes to the native value do not
@@ -233,39 +221,37 @@ internal static unsafe void ConvertNativeToElementId(ElementId* nativeObj, ref E
 }
 internal static unsafe void ConvertFrameToNative(FrameProxy managedObj, Frame** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   if ((object)managedObj == null)
+   if (managedObj == null)
    {
-      if (!(convParam == null))
+      if (convParam != null)
       {
          if (convParam.Option == ManagedProxyToNativeOption.UseNull)
         {
-            *(long*)nativeObj = 0L;
+            *nativeObj = null;
             return;
          }
-         string moduleFileNameWithoutExtension = "APIFrameProxyTypeConverter::ManagedToNative";
-         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\UtilityAPI\\inc\\APIFrameProxyTypeConverter.h", 69, moduleFileNameWithoutExtension), convParam.ArgName, convParam.ToString());
+         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\UtilityAPI\\inc\\APIFrameProxyTypeConverter.h", 69, "APIFrameProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
       }
       return;
    }
-   *(long*)nativeObj = (long)managedObj.getNativeObjectAsFrame();
+   *nativeObj = managedObj.getNativeObjectAsFrame();
 }
 internal static unsafe void ConvertVertexPairToNative(VertexPairProxy managedObj, VertexPair** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   if ((object)managedObj == null)
+   if (managedObj == null)
    {
-      if (!(convParam == null))
+      if (convParam != null)
       {
          if (convParam.Option == ManagedProxyToNativeOption.UseNull)
         {
-            *(long*)nativeObj = 0L;
+            *nativeObj = null;
             return;
          }
-         string moduleFileNameWithoutExtension = "APIVertexPairProxyTypeConverter::ManagedToNative";
-         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIVertexPairProxyTypeConverter.h", 69, moduleFileNameWithoutExtension), convParam.ArgName, convParam.ToString());
+         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIVertexPairProxyTypeConverter.h", 69, "APIVertexPairProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
       }
       return;
    }
-   *(long*)nativeObj = (long)managedObj.getNativeObjectAsVertexPair();
+   *nativeObj = managedObj.getNativeObjectAsVertexPair();
 }
 internal static unsafe CurveLoopListNative* ClearCurveLoopList(CurveLoopListNative* target)
 {
@@ -289,21 +275,20 @@ internal static unsafe VertexPairSetListNative* ClearVertexPairSetList(VertexPai
 }
 internal static unsafe void ConvertAddInIdToNative(AddInIdProxy managedObj, AddInId** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   if ((object)managedObj == null)
+   if (managedObj == null)
    {
-      if (!(convParam == null))
+      if (convParam != null)
       {
          if (convParam.Option == ManagedProxyToNativeOption.UseNull)
         {
-            *(long*)nativeObj = 0L;
+            *nativeObj = null;
             return;
          }
-         string moduleFileNameWithoutExtension = "APIAddInIdProxyTypeConverter::ManagedToNative";
-         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\UtilityAPI\\inc\\APIAddInIdProxyTypeConverter.h", 69, moduleFileNameWithoutExtension), convParam.ArgName, convParam.ToString());
+         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\UtilityAPI\\inc\\APIAddInIdProxyTypeConverter.h", 69, "APIAddInIdProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
       }
       return;
    }
-   *(long*)nativeObj = (long)managedObj.getNativeObjectAsAddInId();
+   *nativeObj = managedObj.getNativeObjectAsAddInId();
 }
 /// <summary>
 /// Builds a managed copy of the characters, so the string stays valid after the native AString is
@@ -315,21 +300,20 @@ internal static unsafe void ConvertNativeToString(AString* nativeObj, ref string
 }
 internal static unsafe void ConvertExportLayerKeyToNative(ExportLayerKeyProxy managedObj, ExportLayerKey** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   if ((object)managedObj == null)
+   if (managedObj == null)
    {
-      if (!(convParam == null))
+      if (convParam != null)
       {
          if (convParam.Option == ManagedProxyToNativeOption.UseNull)
         {
-            *(long*)nativeObj = 0L;
+            *nativeObj = null;
             return;
          }
-         string moduleFileNameWithoutExtension = "APIExportLayerKeyProxyTypeConverter::ManagedToNative";
-         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\InterfaceAPI\\inc\\APIExportLayerKeyProxyTypeConverter.h", 69, moduleFileNameWithoutExtension), convParam.ArgName, convParam.ToString());
+         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\InterfaceAPI\\inc\\APIExportLayerKeyProxyTypeConverter.h", 69, "APIExportLayerKeyProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
       }
       return;
    }
-   *(long*)nativeObj = (long)managedObj.getNativeObjectAsExportLayerKey();
+   *nativeObj = managedObj.getNativeObjectAsExportLayerKey();
 }
 /// <summary>
 /// Same deleting pattern as above, with a 48-byte allocation freed only when bit 0 of flags is set.
@@ -345,41 +329,37 @@ internal static unsafe void* DeleteInCanvasControlData(InCanvasControlData* targ
 }
 internal static unsafe void ConvertInCanvasControlDataToNative(InCanvasControlDataProxy managedObj, InCanvasControlData** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   // Uses InCanvasControlDataProxy's equality operator for the null test; the proxy defines none,
-   // so it is a pure reference comparison.
-   if (managedObj == (InCanvasControlDataProxy)null)
+   if (managedObj == null)
    {
-      if (!(convParam == null))
+      if (convParam != null)
       {
          if (convParam.Option == ManagedProxyToNativeOption.UseNull)
         {
-            *(long*)nativeObj = 0L;
+            *nativeObj = null;
             return;
          }
-         string moduleFileNameWithoutExtension = "APIInCanvasControlDataProxyTypeConverter::ManagedToNative";
-         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\API\\APIDBAPI\\inc\\APIInCanvasControlDataProxyTypeConverter.h", 75, moduleFileNameWithoutExtension), convParam.ArgName, convParam.ToString());
+         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\API\\APIDBAPI\\inc\\APIInCanvasControlDataProxyTypeConverter.h", 75, "APIInCanvasControlDataProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
       }
       return;
    }
-   *(long*)nativeObj = (long)managedObj.getNativeObjectAsInCanvasControlData();
+   *nativeObj = managedObj.getNativeObjectAsInCanvasControlData();
 }
 internal static unsafe void ConvertForgeTypeIdToNative(ForgeTypeIdProxy managedObj, ForgeTypeId** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   if ((object)managedObj == null)
+   if (managedObj == null)
    {
-      if (!(convParam == null))
+      if (convParam != null)
       {
          if (convParam.Option == ManagedProxyToNativeOption.UseNull)
         {
-            *(long*)nativeObj = 0L;
+            *nativeObj = null;
             return;
          }
-         string moduleFileNameWithoutExtension = "APIForgeTypeIdProxyTypeConverter::ManagedToNative";
-         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\UtilityAPI\\inc\\APIForgeTypeIdProxyTypeConverter.h", 69, moduleFileNameWithoutExtension), convParam.ArgName, convParam.ToString());
+         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\UtilityAPI\\inc\\APIForgeTypeIdProxyTypeConverter.h", 69, "APIForgeTypeIdProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
       }
       return;
    }
-   *(long*)nativeObj = (long)managedObj.getNativeObjectAsForgeTypeId();
+   *nativeObj = managedObj.getNativeObjectAsForgeTypeId();
 }
 internal static unsafe void* DeleteLabelUtils(LabelUtils* target, uint flags)
 {
@@ -415,39 +395,37 @@ internal static unsafe NativeObjectHandle* ClearNativeObjectHandle(NativeObjectH
 }
 internal static unsafe void ConvertView3DToNative(View3DProxy managedObj, DBView3d** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   if ((object)managedObj == null)
+   if (managedObj == null)
    {
-      if (!(convParam == null))
+      if (convParam != null)
       {
          if (convParam.Option == ManagedProxyToNativeOption.UseNull)
         {
-            *(long*)nativeObj = 0L;
+            *nativeObj = null;
             return;
          }
-         string moduleFileNameWithoutExtension = "APIDBView3dProxyTypeConverter::ManagedToNative";
-         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Essentials\\EssentialsDBAPI\\inc\\APIDBView3dProxyTypeConverter.h", 79, moduleFileNameWithoutExtension), convParam.ArgName, convParam.ToString());
+         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Essentials\\EssentialsDBAPI\\inc\\APIDBView3dProxyTypeConverter.h", 79, "APIDBView3dProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
       }
       return;
    }
-   *(long*)nativeObj = (long)managedObj.getNativeObjectAsDBView3d();
+   *nativeObj = managedObj.getNativeObjectAsDBView3d();
 }
 internal static unsafe void ConvertElementFilterToNative(ElementFilterProxy managedObj, ElementFilter** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   if ((object)managedObj == null)
+   if (managedObj == null)
    {
-      if (!(convParam == null))
+      if (convParam != null)
       {
          if (convParam.Option == ManagedProxyToNativeOption.UseNull)
         {
-            *(long*)nativeObj = 0L;
+            *nativeObj = null;
             return;
          }
-         string moduleFileNameWithoutExtension = "APIElementFilterProxyTypeConverter::ManagedToNative";
-         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Revit\\RevitDBAPI\\inc\\APIElementFilterProxyTypeConverter.h", 79, moduleFileNameWithoutExtension), convParam.ArgName, convParam.ToString());
+         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Revit\\RevitDBAPI\\inc\\APIElementFilterProxyTypeConverter.h", 79, "APIElementFilterProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
       }
       return;
    }
-   *(long*)nativeObj = (long)managedObj.getNativeObjectAsElementFilter();
+   *nativeObj = managedObj.getNativeObjectAsElementFilter();
 }
 /// <summary>
 /// Same ownership transfer as for FaceSecondDerivatives: the handle is zeroed, and the proxy is
@@ -545,21 +523,20 @@ internal static unsafe void* DeleteTransformAPIUtils(TransformAPIUtils* target, 
 }
 internal static unsafe void ConvertGeometryObjectToNative(GeometryObjectProxy managedObj, GNode** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   if (managedObj == (GeometryObjectProxy)null)
+   if (managedObj == null)
    {
-      if (!(convParam == null))
+      if (convParam != null)
       {
          if (convParam.Option == ManagedProxyToNativeOption.UseNull)
         {
-            *(long*)nativeObj = 0L;
+            *nativeObj = null;
             return;
          }
-         string moduleFileNameWithoutExtension = "APIGNodeProxyTypeConverter::ManagedToNative";
-         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIGNodeProxyTypeConverter.h", 99, moduleFileNameWithoutExtension), convParam.ArgName, convParam.ToString());
+         throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIGNodeProxyTypeConverter.h", 99, "APIGNodeProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
       }
       return;
    }
-   *(long*)nativeObj = (long)managedObj.getNativeObjectAsConstGNode();
+   *nativeObj = managedObj.getNativeObjectAsConstGNode();
 }
 internal static unsafe void* DeleteTransientGRepKeeper(TransientGRepKeeper* target, uint flags)
 {

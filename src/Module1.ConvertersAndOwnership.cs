@@ -711,7 +711,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe APIUnmanagedBoxes.UnmanagedBox* AllocGCHandle(APIUnmanagedBoxes.UnmanagedBox* h, System.Type pObject)
     {
-        nint n = (nint)GCHandle.Alloc((object)pObject);
+        nint n = (nint)GCHandle.Alloc(pObject);
         *(long*)h = n;
         return h;
     }

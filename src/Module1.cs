@@ -1313,25 +1313,23 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// A null solid with Option 1 yields a null native pointer. Any other option throws
+    /// A null solid with UseNull yields a null native pointer. Any other option throws
     /// ArgumentNullExceptionProxy naming convParam.ArgName. With a null convParam nothing is
     /// written and nothing is thrown, so nativeObj keeps whatever it held.
     /// </summary>
     internal static unsafe void ConvertSolidToNative(SolidProxy managedObj, Geometry** nativeObj, ManagedProxyToNativeParameter convParam)
     {
-        if ((GeometryObjectProxy)(object)managedObj == null)
+        if (managedObj == null)
         {
             if (convParam != null)
             {
-                if (convParam.Option == (ManagedProxyToNativeOption)1)
+                if (convParam.Option == ManagedProxyToNativeOption.UseNull)
                 {
-                    *(long**)nativeObj = null;
+                    *nativeObj = null;
                     return;
                 }
 
-                string @string = "APIGeometryProxyTypeConverter::ManagedToNative";
-                ArgumentNullExceptionProxy ex = new global::Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIGeometryProxyTypeConverter.h", 99, @string), convParam.ArgName, convParam.ToString());
-                throw ex;
+                throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIGeometryProxyTypeConverter.h", 99, "APIGeometryProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
             }
         }
         else
@@ -1346,19 +1344,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ConvertSolidToNativeGeometry(SolidProxy managedObj, Geometry** nativeObj, ManagedProxyToNativeParameter convParam)
     {
-        if ((GeometryObjectProxy)(object)managedObj == null)
+        if (managedObj == null)
         {
             if (convParam != null)
             {
-                if (convParam.Option == (ManagedProxyToNativeOption)1)
+                if (convParam.Option == ManagedProxyToNativeOption.UseNull)
                 {
-                    *(long**)nativeObj = null;
+                    *nativeObj = null;
                     return;
                 }
 
-                string @string = "APIGeometryProxyTypeConverter::ManagedToNative";
-                ArgumentNullExceptionProxy ex = new global::Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIGeometryProxyTypeConverter.h", 120, @string), convParam.ArgName, convParam.ToString());
-                throw ex;
+                throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIGeometryProxyTypeConverter.h", 120, "APIGeometryProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
             }
         }
         else
@@ -1368,24 +1364,22 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Same null rules as the solid converters: Option 1 gives a null plane, other options throw,
+    /// Same null rules as the solid converters: UseNull gives a null plane, other options throw,
     /// and a null convParam leaves nativeObj untouched.
     /// </summary>
     internal static unsafe void ConvertPlaneToNative(PlaneProxy managedObj, Plane** nativeObj, ManagedProxyToNativeParameter convParam)
     {
-        if ((object)managedObj == null)
+        if (managedObj == null)
         {
             if (convParam != null)
             {
-                if (convParam.Option == (ManagedProxyToNativeOption)1)
+                if (convParam.Option == ManagedProxyToNativeOption.UseNull)
                 {
-                    *(long**)nativeObj = null;
+                    *nativeObj = null;
                     return;
                 }
 
-                string @string = "APIPlaneProxyTypeConverter::ManagedToNative";
-                ArgumentNullExceptionProxy ex = new global::Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIPlaneProxyTypeConverter.h", 72, @string), convParam.ArgName, convParam.ToString());
-                throw ex;
+                throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIPlaneProxyTypeConverter.h", 72, "APIPlaneProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
             }
         }
         else
@@ -1399,19 +1393,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ConvertSolidOptionsToNative(SolidOptionsProxy managedObj, SolidOptions** nativeObj, ManagedProxyToNativeParameter convParam)
     {
-        if ((SolidOptionsProxy)(object)managedObj == null)
+        if (managedObj == null)
         {
             if (convParam != null)
             {
-                if (convParam.Option == (ManagedProxyToNativeOption)1)
+                if (convParam.Option == ManagedProxyToNativeOption.UseNull)
                 {
-                    *(long**)nativeObj = null;
+                    *nativeObj = null;
                     return;
                 }
 
-                string @string = "APISolidOptionsProxyTypeConverter::ManagedToNative";
-                ArgumentNullExceptionProxy ex = new global::Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\API\\APIDBAPI\\inc\\APISolidOptionsProxyTypeConverter.h", 82, @string), convParam.ArgName, convParam.ToString());
-                throw ex;
+                throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\API\\APIDBAPI\\inc\\APISolidOptionsProxyTypeConverter.h", 82, "APISolidOptionsProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
             }
         }
         else
@@ -1472,19 +1464,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ConvertCurveToNative(CurveProxy managedObj, GCurve** nativeObj, ManagedProxyToNativeParameter convParam)
     {
-        if ((GeometryObjectProxy)(object)managedObj == null)
+        if (managedObj == null)
         {
             if (convParam != null)
             {
-                if (convParam.Option == (ManagedProxyToNativeOption)1)
+                if (convParam.Option == ManagedProxyToNativeOption.UseNull)
                 {
-                    *(long**)nativeObj = null;
+                    *nativeObj = null;
                     return;
                 }
 
-                string @string = "APIGCurveProxyTypeConverter::ManagedToNative";
-                ArgumentNullExceptionProxy ex = new global::Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIGCurveProxyTypeConverter.h", 99, @string), convParam.ArgName, convParam.ToString());
-                throw ex;
+                throw new ArgumentNullExceptionProxy(new FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\Foundation\\GeomUtilAPI\\inc\\APIGCurveProxyTypeConverter.h", 99, "APIGCurveProxyTypeConverter::ManagedToNative"), convParam.ArgName, convParam.ToString());
             }
         }
         else
