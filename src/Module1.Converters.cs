@@ -798,9 +798,7 @@ internal static unsafe bool IsNullAssetHandle(AssetHandle* x, void* unused)
 /// </summary>
 internal static unsafe void ConvertIntPtrToNative(ref nint managedObj, void** nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   System.IntPtr intPtr = managedObj;
-   IntPtr intPtr1 = (IntPtr)((void*)intPtr);
-   *nativeObj = (void*)intPtr1;
+   *nativeObj = (void*)managedObj;
 }
 internal static unsafe void ConvertNativeToAsset(AssetHandle* nativeObj, ref AssetProxy managedObj)
 {

@@ -356,10 +356,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe ElementFilter* PeekElementFilter(ElementFilterHandle* h)
     {
-        unsafe
-        {
-            return *(ElementFilter**)h;
-        }
+        return *(ElementFilter**)h;
     }
 
     internal static unsafe FaceSecondDerivatives* TakeFaceSecondDerivatives(FaceSecondDerivativesHandle* h)
@@ -386,13 +383,10 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static unsafe void FreeGCHandle(GCHandleRef* h)
     {
-        unsafe
-        {
-            IntPtr n = (IntPtr)(*(long*)h);
-            GCHandle m_this = GCHandle.FromIntPtr(n);
-            m_this.Free();
-            *(long*)h = 0;
-        }
+        IntPtr n = (IntPtr)(*(long*)h);
+        GCHandle handle = GCHandle.FromIntPtr(n);
+        handle.Free();
+        *(long*)h = 0;
     }
 
     /// <summary>
@@ -434,13 +428,10 @@ internal partial class Module1
     /// </summary>
     internal static unsafe FailureMessageHandle* MoveFailureMessage(FailureMessageHandle* h, FailureMessageHandle* o)
     {
-        unsafe
-        {
-            FailureMessage* n = *(FailureMessage**)o;
-            *(FailureMessage**)o = null;
-            *(FailureMessage**)h = n;
-            return h;
-        }
+        FailureMessage* n = *(FailureMessage**)o;
+        *(FailureMessage**)o = null;
+        *(FailureMessage**)h = n;
+        return h;
     }
 
     internal static unsafe Pick* TakePick(ReferenceHandle* h)
@@ -452,10 +443,7 @@ internal partial class Module1
 
     internal static unsafe Pick* PeekPick(ReferenceHandle* h)
     {
-        unsafe
-        {
-            return *(Pick**)h;
-        }
+        return *(Pick**)h;
     }
 
     internal static unsafe void ReleasePick(ReferenceHandle* h)
@@ -488,11 +476,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ReleaseTrf(TransformHandle* h)
     {
-        unsafe
-        {
-            DeleteTrf(*(Trf**)h);
-            *(Trf**)h = null;
-        }
+        DeleteTrf(*(Trf**)h);
+        *(Trf**)h = null;
     }
 
     internal static unsafe GNurbSpline* TakeNurbSpline(NurbSplineHandle* h)
@@ -504,10 +489,7 @@ internal partial class Module1
 
     internal static unsafe GNurbSpline* PeekNurbSpline(NurbSplineHandle* h)
     {
-        unsafe
-        {
-            return *(GNurbSpline**)h;
-        }
+        return *(GNurbSpline**)h;
     }
 
     internal static unsafe void ReleaseNurbSpline(NurbSplineHandle* h)
@@ -530,10 +512,7 @@ internal partial class Module1
 
     internal static unsafe GLine* PeekLine(LineHandle* h)
     {
-        unsafe
-        {
-            return *(GLine**)h;
-        }
+        return *(GLine**)h;
     }
 
     internal static unsafe void ReleaseLine(LineHandle* h)
@@ -556,10 +535,7 @@ internal partial class Module1
 
     internal static unsafe GHermiteSpline* PeekHermiteSpline(HermiteSplineHandle* h)
     {
-        unsafe
-        {
-            return *(GHermiteSpline**)h;
-        }
+        return *(GHermiteSpline**)h;
     }
 
     internal static unsafe void ReleaseHermiteSpline(HermiteSplineHandle* h)
@@ -582,10 +558,7 @@ internal partial class Module1
 
     internal static unsafe GArc* PeekArc(ArcHandle* h)
     {
-        unsafe
-        {
-            return *(GArc**)h;
-        }
+        return *(GArc**)h;
     }
 
     internal static unsafe void ReleaseArc(ArcHandle* h)
@@ -608,10 +581,7 @@ internal partial class Module1
 
     internal static unsafe RenderingAsset* PeekRenderingAsset(AssetHandle* h)
     {
-        unsafe
-        {
-            return *(RenderingAsset**)h;
-        }
+        return *(RenderingAsset**)h;
     }
 
     internal static unsafe void ReleaseRenderingAsset(AssetHandle* h)
@@ -634,10 +604,7 @@ internal partial class Module1
 
     internal static unsafe GBRep* PeekBRep(SolidBodyHandle* h)
     {
-        unsafe
-        {
-            return *(GBRep**)h;
-        }
+        return *(GBRep**)h;
     }
 
     /// <summary>
@@ -659,10 +626,7 @@ internal partial class Module1
 
     internal static unsafe GCurve* PeekCurve(CurveHandle* h)
     {
-        unsafe
-        {
-            return *(GCurve**)h;
-        }
+        return *(GCurve**)h;
     }
 
     /// <summary>
@@ -670,13 +634,10 @@ internal partial class Module1
     /// </summary>
     internal static unsafe CurveHandle* MoveCurve(CurveHandle* h, CurveHandle* o)
     {
-        unsafe
-        {
-            GCurve* n = *(GCurve**)o;
-            *(GCurve**)o = null;
-            *(GCurve**)h = n;
-            return h;
-        }
+        GCurve* n = *(GCurve**)o;
+        *(GCurve**)o = null;
+        *(GCurve**)h = n;
+        return h;
     }
 
     internal static unsafe Geometry* TakeGeometry(GeometryHandle* h)
@@ -688,10 +649,7 @@ internal partial class Module1
 
     internal static unsafe Geometry* PeekGeometry(GeometryHandle* h)
     {
-        unsafe
-        {
-            return *(Geometry**)h;
-        }
+        return *(Geometry**)h;
     }
 
     internal static unsafe void ReleaseGeometry(GeometryHandle* h)
@@ -728,12 +686,9 @@ internal partial class Module1
     /// </summary>
     internal static unsafe NativeHandleValue* CopyHandleFrom(NativeHandleValue* h, NativeHandleValue* other)
     {
-        unsafe
-        {
-            *(long*)h = 0;
-            CopyNativeHandle(h, other);
-            return h;
-        }
+        *(long*)h = 0;
+        CopyNativeHandle(h, other);
+        return h;
     }
 
     /// <summary>

@@ -136,7 +136,7 @@ internal partial class Module1
     internal static unsafe char* CopyBstr(ATL.BstrWrapper* h)
     {
         ulong n = (ulong)(*(long*)(h));
-        if ((byte)((n == 0ul) ? 1 : 0) != 0)
+        if (n == 0ul)
         {
             return null;
         }
@@ -154,7 +154,7 @@ internal partial class Module1
     internal static unsafe bool IsBstrEmpty(ATL.BstrWrapper* h)
     {
         // Only a null BSTR counts as empty; a non-null string of length zero does not.
-        return (byte)((*(long*)(h) == 0) ? 1 : 0) != 0;
+        return *(long*)(h) == 0;
     }
 
     internal static unsafe int CopyVariant(ATL.CComVariant* h, tagVARIANT* pSrc)
@@ -334,7 +334,7 @@ internal partial class Module1
     internal static unsafe ulong* GetLargerPointer(ulong* _Left, ulong* _Right)
     {
         ulong* h;
-        if ((ulong)(*(long*)(_Left)) >= (ulong)(*(long*)(_Right)))
+        if (*_Left >= *_Right)
         {
             h = _Left;
         }
@@ -737,18 +737,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool HasPointerValue(std.pp* h)
     {
-        byte o;
-        if (*(long**)(h) == null)
-        {
-            o = 0;
-        }
-        else
-        {
-            o = 1;
-        }
-
-        byte n = o;
-        return (n != 0);
+        return *(long**)(h) != null;
     }
 
     internal static unsafe OnDetachedField.OnDetachedFieldConcept* GetPointerValue(std.pp* h)
@@ -782,7 +771,7 @@ internal partial class Module1
     internal static unsafe ulong* GetSmallerPointer(ulong* _Left, ulong* _Right)
     {
         ulong* h;
-        if ((ulong)(*(long*)(_Right)) >= (ulong)(*(long*)(_Left)))
+        if (*_Right >= *_Left)
         {
             h = _Left;
         }
@@ -890,7 +879,7 @@ internal partial class Module1
 
     internal static unsafe ulong GetCdMaxSize(std.cd* h)
     {
-        return 9223372036854775807uL;
+        return long.MaxValue;
     }
 
     [SpecialName]
@@ -967,7 +956,7 @@ internal partial class Module1
         ulong h = (ulong)(*(long*)(_Capacity));
         // This limit keeps the doubling below within ulong: the largest accepted count times two
         // is 2^64 - 2. Any count above it calls fpb.
-        if (h > 9223372036854775807uL)
+        if (h > long.MaxValue)
         {
             fpb();
         }
@@ -1006,7 +995,7 @@ internal partial class Module1
 
     internal static long GetLongMax()
     {
-        return 9223372036854775807L;
+        return long.MaxValue;
     }
 
     internal static unsafe std.st* ReturnSt(std.st* _Val)
@@ -1073,7 +1062,7 @@ internal partial class Module1
 
     internal static unsafe ulong GetOzMaxSize(std.oz* A_0)
     {
-        return 18446744073709551615uL;
+        return ulong.MaxValue;
     }
 
     internal static unsafe std.ut* CastLvToUtAlt(std.lv* h)
@@ -1171,7 +1160,7 @@ internal partial class Module1
     internal static unsafe char* AllocateCharsByCount(std.ut* _Al, ulong* _Count)
     {
         ulong h = (ulong)(*(long*)(_Count));
-        if (h > 9223372036854775807uL)
+        if (h > long.MaxValue)
         {
             fpb();
         }
@@ -1232,7 +1221,7 @@ internal partial class Module1
 
     internal static unsafe ulong GetUtMaxSize(std.ut* A_0)
     {
-        return 9223372036854775807uL;
+        return long.MaxValue;
     }
 
     internal static unsafe void CopySbyteAlt(sbyte* _Left, sbyte* _Right)
@@ -1281,7 +1270,7 @@ internal partial class Module1
 
     internal static unsafe char* AllocateCharsRaw(std.ut* h, ulong _Count)
     {
-        if (_Count > 9223372036854775807uL)
+        if (_Count > long.MaxValue)
         {
             fpb();
         }
@@ -1299,7 +1288,7 @@ internal partial class Module1
     /// </summary>
     internal static ulong GetCharByteCount(ulong _Count)
     {
-        if (_Count > 9223372036854775807uL)
+        if (_Count > long.MaxValue)
         {
             fpb();
         }
