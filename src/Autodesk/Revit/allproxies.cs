@@ -306,8 +306,7 @@ namespace Autodesk.Revit.Proxy.DB
             }
             if (result == null)
             {
-                string message = "Cannot access disposed object of type InCanvasControlData.";
-                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\API\\APIDBAPI\\gensrc\\APIInCanvasControlDataProxy.cpp", 185, "Autodesk::Revit::Proxy::DB::InCanvasControlDataProxy::getValidObject"), message);
+                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\API\\APIDBAPI\\gensrc\\APIInCanvasControlDataProxy.cpp", 185, "Autodesk::Revit::Proxy::DB::InCanvasControlDataProxy::getValidObject"), "Cannot access disposed object of type InCanvasControlData.");
             }
             GC.KeepAlive(this);
             return result;
@@ -332,7 +331,7 @@ namespace Autodesk.Revit.Proxy.DB
                 }
                 finally
                 {
-                    ((IDisposable)m_wpRefObject).Dispose();
+                    m_wpRefObject.Dispose();
                 }
             }
             else
@@ -409,8 +408,7 @@ namespace Autodesk.Revit.Proxy.DB
             global::ReferenceWithContext* owned = m_pOwnedObject;
             if (owned == null)
             {
-                string message = "Cannot access disposed object of type ReferenceWithContext.";
-                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\API\\APIDBAPI\\gensrc\\APIReferenceWithContextProxy.cpp", 122, "Autodesk::Revit::Proxy::DB::ReferenceWithContextProxy::getValidObject"), message);
+                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\API\\APIDBAPI\\gensrc\\APIReferenceWithContextProxy.cpp", 122, "Autodesk::Revit::Proxy::DB::ReferenceWithContextProxy::getValidObject"), "Cannot access disposed object of type ReferenceWithContext.");
             }
             return owned;
         }
@@ -543,8 +541,7 @@ namespace Autodesk.Revit.Proxy.DB
             }
             if (result == null)
             {
-                string message = "Cannot access disposed object of type TemporaryGraphicsManager.";
-                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\API\\APIDBAPI\\gensrc\\APITemporaryGraphicsManagerProxy.cpp", 226, "Autodesk::Revit::Proxy::DB::TemporaryGraphicsManagerProxy::getValidObject"), message);
+                throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\API\\APIDBAPI\\gensrc\\APITemporaryGraphicsManagerProxy.cpp", 226, "Autodesk::Revit::Proxy::DB::TemporaryGraphicsManagerProxy::getValidObject"), "Cannot access disposed object of type TemporaryGraphicsManager.");
             }
             GC.KeepAlive(this);
             return result;
@@ -568,7 +565,7 @@ namespace Autodesk.Revit.Proxy.DB
                 }
                 finally
                 {
-                    ((IDisposable)m_wpRefObject).Dispose();
+                    m_wpRefObject.Dispose();
                 }
             }
             else

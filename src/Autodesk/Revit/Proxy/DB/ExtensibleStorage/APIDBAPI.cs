@@ -69,10 +69,9 @@ namespace Autodesk.Revit.Proxy.DB
 		internal unsafe FaceSecondDerivativesProxy(global::FaceSecondDerivatives* @object)
 		{
 			m_pOwnedObject = @object;
-			if ((nint)@object == 0)
+			if (@object == null)
 			{
-				string item = "object";
-				throw new Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\API\\APIDBAPI\\gensrc\\APIFaceSecondDerivativesProxy.cpp", 28, "Autodesk::Revit::Proxy::DB::FaceSecondDerivativesProxy::FaceSecondDerivativesProxy"), item);
+				throw new Autodesk.Revit.Proxy.Exceptions.ArgumentNullExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\API\\APIDBAPI\\gensrc\\APIFaceSecondDerivativesProxy.cpp", 28, "Autodesk::Revit::Proxy::DB::FaceSecondDerivativesProxy::FaceSecondDerivativesProxy"), "object");
 			}
 		}
 
@@ -94,20 +93,20 @@ namespace Autodesk.Revit.Proxy.DB
 
 		internal virtual unsafe void ReleaseUnmanagedResources([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if ((nint)m_pOwnedObject != 0)
+			if (m_pOwnedObject != null)
 			{
 				// Only the explicit dispose path deletes the native object unconditionally.
 				if (disposing)
 				{
-					global::Module1.delete((void*)m_pOwnedObject, 72uL);
+					global::Module1.delete(m_pOwnedObject, 72uL);
 				}
-				else if ((nint)global::Module1.GetDiscardedObjectsOwner() != 0)
+				else if (global::Module1.GetDiscardedObjectsOwner() != null)
 				{
 					global::Module1.glc(global::Module1.GetDiscardedObjectsHospice(global::Module1.GetDiscardedObjectsOwner()), m_pOwnedObject);
 				}
 				else if (global::Module1.IsFlagSet())
 				{
-					global::Module1.delete((void*)m_pOwnedObject, 72uL);
+					global::Module1.delete(m_pOwnedObject, 72uL);
 				}
 				// Clearing the pointer makes any later release do nothing and makes getValidObject
 				// throw from then on.
@@ -120,10 +119,9 @@ namespace Autodesk.Revit.Proxy.DB
 			global::FaceSecondDerivatives* ptr = m_pOwnedObject;
 			// The constructor rejects null, so a null pointer here means the object was already
 			// released.
-			if ((nint)ptr == 0)
+			if (ptr == null)
 			{
-				string item = "Cannot access disposed object of type FaceSecondDerivatives.";
-				throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\API\\APIDBAPI\\gensrc\\APIFaceSecondDerivativesProxy.cpp", 140, "Autodesk::Revit::Proxy::DB::FaceSecondDerivativesProxy::getValidObject"), item);
+				throw new Autodesk.Revit.Proxy.Exceptions.InvalidObjectExceptionProxy(new Autodesk.Revit.Proxy.Exceptions.FunctionIdProxy("F:\\Ship_4_0\\2027_px64\\Source\\API\\APIDBAPI\\gensrc\\APIFaceSecondDerivativesProxy.cpp", 140, "Autodesk::Revit::Proxy::DB::FaceSecondDerivativesProxy::getValidObject"), "Cannot access disposed object of type FaceSecondDerivatives.");
 			}
 			return ptr;
 		}
