@@ -410,27 +410,27 @@ internal unsafe partial class Module1
     ReleaseProxyLink((ProxyLink*)h);
     if ((flags & 1u) != 0u)
     {
-      delete((void*)h, 8ul);
+      delete(h, 8ul);
     }
-    return (void*)h;
+    return h;
   }
   internal static void* DeleteTransformUtilsHandle(TransformUtilsHandle* h, uint flags)
   {
     ReleaseProxyLink((ProxyLink*)h);
     if ((flags & 1u) != 0u)
     {
-      delete((void*)h, 8ul);
+      delete(h, 8ul);
     }
-    return (void*)h;
+    return h;
   }
   internal static void* DeleteProxyHandle(NativeGraphicsPointer* h, uint flags)
   {
     ReleaseProxyLink((ProxyLink*)h);
     if ((flags & 1u) != 0u)
     {
-      delete((void*)h, 8ul);
+      delete(h, 8ul);
     }
-    return (void*)h;
+    return h;
   }
   /// <summary>
   /// hvb always runs. The 48-byte holder is freed only when bit 1 of flags is set.
@@ -440,9 +440,9 @@ internal unsafe partial class Module1
     hvb(h);
     if ((flags & 1u) != 0u)
     {
-      delete((void*)h, 48ul);
+      delete(h, 48ul);
     }
-    return (void*)h;
+    return h;
   }
   /// <summary>
   /// hyc always runs. The 8-byte object is freed only when bit 1 of flags is set.
@@ -452,9 +452,9 @@ internal unsafe partial class Module1
     hyc((ATL.dl*)h);
     if ((flags & 1u) != 0u)
     {
-      delete((void*)h, 8ul);
+      delete(h, 8ul);
     }
-    return (void*)h;
+    return h;
   }
   internal static void ReleaseMacroData(MacroData* h)
   {
@@ -474,18 +474,18 @@ internal unsafe partial class Module1
     ReleaseProxyLink((ProxyLink*)h);
     if ((flags & 1u) != 0u)
     {
-      delete((void*)h, 8ul);
+      delete(h, 8ul);
     }
-    return (void*)h;
+    return h;
   }
   internal static void* DeleteInCanvasHandle(InCanvasControlDataHandle* h, uint flags)
   {
     ReleaseProxyLink((ProxyLink*)h);
     if ((flags & 1u) != 0u)
     {
-      delete((void*)h, 8ul);
+      delete(h, 8ul);
     }
-    return (void*)h;
+    return h;
   }
   /// <summary>
   /// The held CurveLoop is passed to hvj and then to hud, and only when the slot is non-null. The
@@ -497,7 +497,7 @@ internal unsafe partial class Module1
     if (curveLoop != null)
     {
       hvj(curveLoop);
-      hud((void*)curveLoop);
+      hud(curveLoop);
     }
 
     *(long*)h = 0L;
@@ -505,9 +505,9 @@ internal unsafe partial class Module1
     // slot.
     if ((flags & 1u) != 0u)
     {
-      delete((void*)h, 8ul);
+      delete(h, 8ul);
     }
-    return (void*)h;
+    return h;
   }
   /// <summary>
   /// The referenced 24-byte object is torn down by DestroyReferenceWithContext and deleted only if
@@ -519,7 +519,7 @@ internal unsafe partial class Module1
     if (reference != null)
     {
       DestroyReferenceWithContext(reference);
-      delete((void*)reference, 24ul);
+      delete(reference, 24ul);
     }
 
     *(long*)h = 0L;
@@ -527,27 +527,27 @@ internal unsafe partial class Module1
     // way.
     if ((flags & 1u) != 0u)
     {
-      delete((void*)h, 8ul);
+      delete(h, 8ul);
     }
-    return (void*)h;
+    return h;
   }
   internal static void* DeleteCurveAPIHandle(CurveAPIUtilsHandle* h, uint flags)
   {
     ReleaseProxyLink((ProxyLink*)h);
     if ((flags & 1u) != 0u)
     {
-      delete((void*)h, 8ul);
+      delete(h, 8ul);
     }
-    return (void*)h;
+    return h;
   }
   internal static void* DeleteBooleanOpsHandle(BooleanOpsHandle* h, uint flags)
   {
     ReleaseProxyLink((ProxyLink*)h);
     if ((flags & 1u) != 0u)
     {
-      delete((void*)h, 8ul);
+      delete(h, 8ul);
     }
-    return (void*)h;
+    return h;
   }
   internal static void ReleaseTransientGRepKeeperHandle(TransientGRepKeeperHandle* h)
   {
@@ -766,7 +766,7 @@ internal unsafe partial class Module1
     if (curveLoop != null)
     {
       hvj(curveLoop);
-      hud((void*)curveLoop);
+      hud(curveLoop);
     }
 
     *(long*)h = 0L;
@@ -882,14 +882,14 @@ internal unsafe partial class Module1
     {
       if ((flags & 4u) == 0u)
       {
-        hud((void*)h);
+        hud(h);
       }
       else
       {
-        delete((void*)h, 40ul);
+        delete(h, 40ul);
       }
     }
-    return (void*)h;
+    return h;
   }
   internal static std.alz* ClearAlzHandle(std.alz* h)
   {
@@ -935,19 +935,19 @@ internal unsafe partial class Module1
   /// </summary>
   internal static void DeallocateBfiRange(CoordinateSystems.bfh* _Al, std.bfi* _Ptr, ulong _Count)
   {
-    iay((void*)_Ptr);
+    iay(_Ptr);
   }
   internal static void DeallocateBauRange(CoordinateSystems.bff* _Al, std.bau* _Ptr, ulong _Count)
   {
-    iay((void*)_Ptr);
+    iay(_Ptr);
   }
   internal static void DeallocateBerRange(CoordinateSystems.beq* _Al, std.ber* _Ptr, ulong _Count)
   {
-    iay((void*)_Ptr);
+    iay(_Ptr);
   }
   internal static void DeallocateBcvRange(CoordinateSystems.bek* _Al, std.bcv* _Ptr, ulong _Count)
   {
-    iay((void*)_Ptr);
+    iay(_Ptr);
   }
   /// <summary>
   /// Requests _Count elements of 16 bytes each.

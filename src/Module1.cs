@@ -13,7 +13,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe AString* InitAString(AString* h, string pString)
     {
-        *(long*)(h) = (long)default;
+        *(long*)(h) = 0L;
         SetAStringValue((ATL.StringData*)(h), pString);
 
         return h;
@@ -214,7 +214,7 @@ internal partial class Module1
     internal static unsafe void* ReleaseHandle(ATL.CHandle* h)
     {
         long n = *(long*)(h);
-        *(long*)(h) = (long)default;
+        *(long*)(h) = 0L;
         return (void*)(n);
     }
 
@@ -246,7 +246,7 @@ internal partial class Module1
 
     internal static unsafe void* GetStaticInitializerPointer(ATL.ATLImplementationDetails.CAtlStringMgrStaticInitializer* h)
     {
-        return (void*)(h);
+        return h;
     }
 
     internal static unsafe void RunStaticStringManagerInit()
@@ -257,7 +257,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyExceptionPtr(std.exception_ptr* h)
     {
-        __ExceptionPtrDestroy((void*)(h));
+        __ExceptionPtrDestroy(h);
         return;
     }
 
@@ -923,15 +923,15 @@ internal partial class Module1
     /// </summary>
     internal static unsafe sbyte* AllocateSbyteBuffer(std.oz* _Al, ulong* _Capacity)
     {
-        *(long*)(_Capacity) += 1l;
-        void* h = AllocateRawBytes(*(ulong*)(_Capacity));
-        *(long*)(_Capacity) += -1l;
+        *_Capacity += 1;
+        void* h = AllocateRawBytes(*_Capacity);
+        *_Capacity -= 1;
         return (sbyte*)(h);
     }
 
     internal static unsafe void AssignSbytePointer(sbyte** _Obj, sbyte** h)
     {
-        *(long*)(_Obj) = *(long*)(h);
+        *_Obj = *h;
         return;
     }
 
@@ -952,8 +952,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe char* AllocateCharBuffer(std.ut* _Al, ulong* _Capacity)
     {
-        *(long*)(_Capacity) += 1l;
-        ulong h = (ulong)(*(long*)(_Capacity));
+        *_Capacity += 1;
+        ulong h = *_Capacity;
         // This limit keeps the doubling below within ulong: the largest accepted count times two
         // is 2^64 - 2. Any count above it calls fpb.
         if (h > long.MaxValue)
@@ -962,13 +962,13 @@ internal partial class Module1
         }
 
         void* n = AllocateRawBytes(h * 2ul);
-        *(long*)(_Capacity) += -1l;
+        *_Capacity -= 1;
         return (char*)(n);
     }
 
     internal static unsafe void AssignCharPointer(char** _Obj, char** h)
     {
-        *(long*)(_Obj) = *(long*)(h);
+        *_Obj = *h;
         return;
     }
 
@@ -1005,7 +1005,7 @@ internal partial class Module1
 
     internal static unsafe void AssignCharPointerAlt(char** _Obj, char** h)
     {
-        *(long*)(_Obj) = *(long*)(h);
+        *_Obj = *h;
         return;
     }
 
@@ -1016,7 +1016,7 @@ internal partial class Module1
 
     internal static unsafe void AssignSbytePointerAlt(sbyte** _Obj, sbyte** h)
     {
-        *(long*)(_Obj) = *(long*)(h);
+        *_Obj = *h;
         return;
     }
 
@@ -1109,7 +1109,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void CopySbyte(sbyte* _Left, sbyte* _Right)
     {
-        *(sbyte*)(_Left) = *(sbyte*)(_Right);
+        *_Left = *_Right;
         return;
     }
 
@@ -1118,7 +1118,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void CopyChar(char* _Left, char* _Right)
     {
-        *(short*)(_Left) = *(short*)(_Right);
+        *_Left = *_Right;
         return;
     }
 
@@ -1133,7 +1133,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe sbyte* AllocateSbytes(std.oz* _Al, ulong* _Count)
     {
-        return (sbyte*)(AllocateRawBytes(*(ulong*)(_Count)));
+        return (sbyte*)(AllocateRawBytes(*_Count));
     }
 
     internal static unsafe sbyte** ReturnSbytePointerPointerAlt(sbyte** _Val)
@@ -1148,7 +1148,7 @@ internal partial class Module1
 
     internal static unsafe sbyte** AssignSbytePointerReturn(sbyte** _Location, sbyte** h)
     {
-        *(long*)(_Location) = *(long*)(h);
+        *_Location = *h;
 
         return _Location;
     }
@@ -1159,7 +1159,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe char* AllocateCharsByCount(std.ut* _Al, ulong* _Count)
     {
-        ulong h = (ulong)(*(long*)(_Count));
+        ulong h = *_Count;
         if (h > long.MaxValue)
         {
             fpb();
@@ -1180,7 +1180,7 @@ internal partial class Module1
 
     internal static unsafe char** AssignCharPointerReturn(char** _Location, char** h)
     {
-        *(long*)(_Location) = *(long*)(h);
+        *_Location = *h;
 
         return _Location;
     }
@@ -1192,14 +1192,14 @@ internal partial class Module1
 
     internal static unsafe char** AssignCharPointerReturnAlt(char** _Location, char** h)
     {
-        *(long*)(_Location) = *(long*)(h);
+        *_Location = *h;
 
         return _Location;
     }
 
     internal static unsafe sbyte** AssignSbytePointerReturnAlt(sbyte** _Location, sbyte** h)
     {
-        *(long*)(_Location) = *(long*)(h);
+        *_Location = *h;
 
         return _Location;
     }
@@ -1226,13 +1226,13 @@ internal partial class Module1
 
     internal static unsafe void CopySbyteAlt(sbyte* _Left, sbyte* _Right)
     {
-        *(sbyte*)(_Left) = *(sbyte*)(_Right);
+        *_Left = *_Right;
         return;
     }
 
     internal static unsafe void CopyCharAlt(char* _Left, char* _Right)
     {
-        *(short*)(_Left) = *(short*)(_Right);
+        *_Left = *_Right;
         return;
     }
 
