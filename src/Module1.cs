@@ -50,7 +50,7 @@ internal partial class Module1
     /// <summary>
     /// Same as PlacementNew. The tag argument only selects this overload.
     /// </summary>
-    internal static unsafe void* PlacementNewTagged(ulong __unnamed000, void* _Where, d.__clr_placement_new_t __unnamed002)
+    internal static unsafe void* PlacementNewTagged(ulong _Size, void* _Where, d.__clr_placement_new_t tag)
     {
         return _Where;
     }
@@ -262,7 +262,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe std.NativeCppStruct* AssignNativeCppStruct(std.NativeCppStruct* h, std.NativeCppStruct* A_0)
+    internal static unsafe std.NativeCppStruct* AssignNativeCppStruct(std.NativeCppStruct* h, std.NativeCppStruct* other)
     {
         return h;
     }
@@ -277,12 +277,12 @@ internal partial class Module1
         return;
     }
 
-    internal static unsafe void AssignContainerBase(std._Container_base0* h, std._Container_base0* A_0)
+    internal static unsafe void AssignContainerBase(std._Container_base0* h, std._Container_base0* other)
     {
         return;
     }
 
-    internal static unsafe void BindContainerAllocator(std._Container_base0* h, std._Fake_allocator* A_0)
+    internal static unsafe void BindContainerAllocator(std._Container_base0* h, std._Fake_allocator* allocator)
     {
         return;
     }
@@ -296,7 +296,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std._Fake_proxy_ptr_impl* InitFakeProxyPtr(std._Fake_proxy_ptr_impl* h, std._Fake_allocator* A_0, std._Container_base0* A_1)
+    internal static unsafe std._Fake_proxy_ptr_impl* InitFakeProxyPtr(std._Fake_proxy_ptr_impl* h, std._Fake_allocator* allocator, std._Container_base0* container)
     {
         return h;
     }
@@ -351,14 +351,14 @@ internal partial class Module1
     /// assigned object does not inherit references held on the source.
     /// </summary>
     [SpecialName]
-    internal static unsafe ReferenceCount* AssignReferenceCount(ReferenceCount* h, ReferenceCount* A_0)
+    internal static unsafe ReferenceCount* AssignReferenceCount(ReferenceCount* h, ReferenceCount* other)
     {
         *(int*)(h) = 0;
         return h;
     }
 
     [SpecialName]
-    internal static unsafe PrivateReferenceCount* AssignPrivateReferenceCount(PrivateReferenceCount* h, PrivateReferenceCount* A_0)
+    internal static unsafe PrivateReferenceCount* AssignPrivateReferenceCount(PrivateReferenceCount* h, PrivateReferenceCount* other)
     {
         *(int*)(h) = 0;
 
@@ -372,7 +372,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe ThreadSafeReferenceCount* AssignThreadSafeReferenceCount(ThreadSafeReferenceCount* h, ThreadSafeReferenceCount* A_0)
+    internal static unsafe ThreadSafeReferenceCount* AssignThreadSafeReferenceCount(ThreadSafeReferenceCount* h, ThreadSafeReferenceCount* other)
     {
         *(int*)(h) = 0;
         return h;
@@ -384,7 +384,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe void InitProxyObject(ProxyObject* h, cj __unnamed000, ReferenceableClass* ptr)
+    internal static unsafe void InitProxyObject(ProxyObject* h, cj tag, ReferenceableClass* ptr)
     {
         *(long*)(h) = (long)ptr;
 
@@ -683,7 +683,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe of* AssignOf(of* h, of* A_0)
+    internal static unsafe of* AssignOf(of* h, of* other)
     {
         return h;
     }
@@ -711,7 +711,7 @@ internal partial class Module1
         return h;
     }
 
-    internal static unsafe std.ny* InitNy(std.ny* h, void* A_0)
+    internal static unsafe std.ny* InitNy(std.ny* h, void* unused)
     {
         *(long*)(h) = default;
 
@@ -788,14 +788,14 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe std.vh* InitVhFromArgs(std.vh* h, std._One_then_variadic_args_t __unnamed000, std.vg* _Val1, OnDetachedField.OnDetachedFieldConcept** n)
+    internal static unsafe std.vh* InitVhFromArgs(std.vh* h, std._One_then_variadic_args_t tag, std.vg* _Val1, OnDetachedField.OnDetachedFieldConcept** n)
     {
         *(long*)(h) = *(long*)(n);
 
         return h;
     }
 
-    internal static unsafe std.vi* InitViEmpty(std.vi* h, std._Zero_then_variadic_args_t A_0)
+    internal static unsafe std.vi* InitViEmpty(std.vi* h, std._Zero_then_variadic_args_t tag)
     {
         *(long*)(h) = default;
 
@@ -883,36 +883,36 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe std.oz* AssignOz(std.oz* h, std.oz* A_0)
+    internal static unsafe std.oz* AssignOz(std.oz* h, std.oz* other)
     {
         return h;
     }
 
     [SpecialName]
-    internal static unsafe std.vl* AssignVl(std.vl* h, std.vl* A_0)
+    internal static unsafe std.vl* AssignVl(std.vl* h, std.vl* other)
     {
         return h;
     }
 
     [SpecialName]
-    internal static unsafe std.vn* AssignVn(std.vn* h, std.vn* A_0)
+    internal static unsafe std.vn* AssignVn(std.vn* h, std.vn* other)
     {
         return h;
     }
 
     [SpecialName]
-    internal static unsafe std.vp* AssignVp(std.vp* h, std.vp* A_0)
+    internal static unsafe std.vp* AssignVp(std.vp* h, std.vp* other)
     {
         return h;
     }
 
     [SpecialName]
-    internal static unsafe std.ut* AssignUt(std.ut* h, std.ut* A_0)
+    internal static unsafe std.ut* AssignUt(std.ut* h, std.ut* other)
     {
         return h;
     }
 
-    internal static unsafe std.vf* AssignVfFromVg(std.vf* h, std.vg* A_0)
+    internal static unsafe std.vf* AssignVfFromVg(std.vf* h, std.vg* other)
     {
         return h;
     }
@@ -1060,7 +1060,7 @@ internal partial class Module1
         return;
     }
 
-    internal static unsafe ulong GetOzMaxSize(std.oz* A_0)
+    internal static unsafe ulong GetOzMaxSize(std.oz* allocator)
     {
         return ulong.MaxValue;
     }
@@ -1219,7 +1219,7 @@ internal partial class Module1
         return (std.ut*)(h);
     }
 
-    internal static unsafe ulong GetUtMaxSize(std.ut* A_0)
+    internal static unsafe ulong GetUtMaxSize(std.ut* allocator)
     {
         return long.MaxValue;
     }
@@ -1423,7 +1423,7 @@ internal partial class Module1
         return;
     }
 
-    internal static unsafe void NoOpRelease(void* A_0)
+    internal static unsafe void NoOpRelease(void* unused)
     {
         return;
     }
