@@ -571,8 +571,7 @@ internal static unsafe void ConvertSolidToNativeGeometry(ref SolidProxy managedO
 /// </summary>
 internal static unsafe void ConvertBooleanOperationsTypeToNative(ref BooleanOperationsTypeProxy managedObj, BooleanOperationsType.Enum* nativeObj, ManagedProxyToNativeParameter convParam)
 {
-   int num = (int)managedObj;
-   *nativeObj = (BooleanOperationsType.Enum)num;
+   *nativeObj = (BooleanOperationsType.Enum)managedObj;
 }
 /// <summary>
 /// A zero handle gives a null proxy without calling the converter, so SolidFromGeometryNative is

@@ -44,8 +44,8 @@ namespace Autodesk.Revit.Proxy.DB
     }
 
     /// <summary>
-    /// Base of the geometry proxies; the converters cast solids, curves and faces to it and take
-    /// their native object as a GNode.
+    /// Base of the geometry proxies: solids, curves and faces hold their native object as a GNode,
+    /// and the geometry-object converters take it as one.
     /// </summary>
     internal class GeometryObjectProxy : NativeObjectProxy<GNode>
     {
